@@ -1,0 +1,98 @@
+using System.Collections.Generic;
+using UnityEngine;
+using DragonBones;
+using UnityEngine.SceneManagement;
+public class AI_大盾蕨ai : MonoBehaviour
+{
+    public Data_单位主属性 Data_主属性;
+    public List<AudioClip> 音效_铁桶 = new List<AudioClip>();
+
+    void Start()
+    {
+        Data_主属性.状态机_状态 = "stand"; 
+        Update();
+    }
+    void Update()
+    {
+        行动_生命值检测();
+        行动_动画更新();
+        行动_层更新();
+    }
+
+    public float 受伤; 
+    private void 行动_生命值检测()
+    {
+        if (受伤>0)
+        {
+            受伤-=Time.deltaTime* Mannger_游戏管理器.GetMannger.游戏属性_游戏速度;
+        }
+        if (Data_主属性.防具_临界状态 == 0)
+        {
+            if (Data_主属性.防具_当前值 <= Data_主属性.防具_上限值 * 0.66f)
+            {
+                Data_主属性.Data_Arm.armature.GetSlot("盾牌").displayIndex = 1;
+                Data_主属性.防具_临界状态 = 1;
+            }
+        }
+        if (Data_主属性.防具_临界状态 == 1)
+        {
+            if (Data_主属性.防具_当前值 <= Data_主属性.防具_上限值 * 0.33f)
+            {
+                Data_主属性.Data_Arm.armature.GetSlot("盾牌").displayIndex = 2;
+                Data_主属性.防具_临界状态 = 2;
+            }
+        }
+        if (Data_主属性.防具_临界状态 == 2)
+        {
+            if (Data_主属性.防具_当前值 <= 0)
+            {
+                Data_主属性.Data_Arm.armature.GetSlot("盾牌").displayIndex = -1;
+                Data_主属性.防具_临界状态 = 3;
+            }
+        }
+        if (Data_主属性.生命值_当前值 <= 0)
+        {
+            Destroy(gameObject);
+        }
+    }
+    private void 事件响应_伤害(object[] A)
+    {
+        int 伤害类型 = (int)A[3];
+        if (伤害类型 == 2 || 伤害类型 == 3 || 伤害类型 == 1)
+        {
+            if (Data_主属性.防具_当前值 > 0)
+            {
+                输出.输出_音效(音效_铁桶[Random.Range(0, 音效_铁桶.Count)]);
+            }
+        }
+    }
+    public string 状态机_当前动画;
+    private void 行动_层更新()
+    {
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * (-100));
+    }
+    private void 行动_动画更新()
+    {
+        Data_主属性.判断_当前方向 = Data_主属性.判断_前进方向;
+        Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+        Data_主属性.Data_Arm.transform.localPosition = new Vector2(0, Data_主属性.判断_高度);
+        if (Data_主属性.状态机_状态 != 状态机_当前动画)
+        {
+            状态机_当前动画 = Data_主属性.状态机_状态;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 0, -1, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+        }
+        if (Data_主属性.状态机_状态 == "stand")
+        {
+            Data_主属性.Data_Arm.animation.timeScale = Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_移动速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度 * Random.Range(0.8f, 1.2f);
+        }
+
+        if (受伤 > 0)
+        {
+            Data_主属性.Data_Arm.animation.timeScale = 0;
+        }
+
+    }
+
+      
+
+}

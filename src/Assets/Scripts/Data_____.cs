@@ -1,0 +1,27 @@
+using UnityEngine;
+
+public class Data_水路判断 : MonoBehaviour
+{
+    void Start()
+    {
+
+    }
+
+    void Update()
+    {
+        
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        Data_单位主属性 单位 = collision.GetComponent<Data_单位主属性>();
+        if (单位 != null)
+        { 单位.判断_在水中 = true; }
+    }
+    private void OnTriggerExit2D(Collider2D collision)
+    {
+        Data_单位主属性 单位 = collision.GetComponent<Data_单位主属性>();
+        if (单位 != null)
+        { 单位.判断_在水中 = false; }
+    }
+}

@@ -1,0 +1,165 @@
+using DragonBones;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class BAI_火焰豌豆子弹ai : MonoBehaviour
+{
+    #region 属性
+    public Data_子弹主属性 Data_主属性;
+    public bool 命中;
+    private float 溅射伤害 = 20;
+    public List<AudioClip> 音效_攻击 = new List<AudioClip>();
+    #endregion
+
+    #region 初始化
+    void Start()
+    {
+        Data_主属性.Data_Arm.animation.Play("hzd_stand");
+        FixedUpdate();
+        Data_主属性.Data_Arm.AddEventListener(EventObject.FRAME_EVENT, 响应_事件响应);
+    }
+    #endregion
+
+    #region 逻辑处理
+    void FixedUpdate()
+    {
+        //层级
+        Data_主属性.Data_Arm.transform.localPosition = new Vector2(0, Data_主属性.判断_高度);
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(this.transform.position.y * -100) + 100;     //放置数越小层级越前
+        //移动
+        if (Data_主属性.生命值_当前值 > 0)
+        {
+            this.transform.Translate(Data_主属性.移动_方向 * Data_主属性.移动_移动速度 * Time.deltaTime * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
+        }
+        //碰撞箱
+        float 单次距离 = Mathf.Abs(this.transform.position.x - Data_主属性.碰撞_碰撞箱上位置);
+        Data_主属性.Data_Col.size = new Vector2(单次距离 + Data_主属性.碰撞_碰撞箱厚度, Data_主属性.Data_Col.size.y);
+        Data_主属性.Data_Col.offset = new Vector2(-单次距离 / 2, Data_主属性.Data_Col.offset.y);
+        Data_主属性.碰撞_碰撞箱上位置 = this.transform.position.x;
+        //死亡
+        if (Data_主属性.生命值_当前值 <= 0 && 命中 == false)
+        {
+            命中 = true;
+            Data_主属性.Data_Arm.animation.Play("hzd_death");
+            Data_主属性.Data_Arm.animation.timeScale = 1;
+            Data_主属性.Data_Arm.transform.Rotate(new Vector3(0, 0, 1) * Random.Range(0, 360));
+        }
+    }
+    #endregion
+
+    #region 碰撞
+    void OnTriggerEnter2D(Collider2D collision)
+    {
+        if (Data_主属性.生命值_当前值 > 0)
+        {
+            Data_单位主属性 data = collision.GetComponent<Data_单位主属性>();
+            if (data != null)
+            {
+                //子弹校验
+                if (判断_目标判断(data))
+                {
+                    //伤害
+                    Data_主属性.生命值_当前值--;
+                    //点杀防具校验
+                    bool 防具_点杀 = false;
+                    if ((data.防具_当前值 > 0 && data.防具_名称 != "" && data.防具_特性_穿透抵挡) || data.特性_穿透抵挡)                //防具穿透类型，且本身非防具类型
+                    {
+                        防具_点杀 = true;
+                        Data_主属性.生命值_当前值 = 0;
+                        //死亡
+                        Data_主属性.Data_Arm.animation.Play("hzd_death");
+                    }
+                    //输出
+                    输出.输出_伤害(this.gameObject, data.gameObject, Data_主属性.攻击_伤害值, 伤害_攻击类型.钝伤, 伤害_属性类型.物理, 伤害_弹药类型.直线弹药);
+                    输出.输出_状态(data.gameObject, "受伤");
+                    输出.输出_音效(音效_攻击[Random.Range(0, 音效_攻击.Count)]);
+                    //范围溅射
+                    if (防具_点杀 == false)
+                    {
+                        //解冻
+                        if (data.状态_冰冻 > 0)
+                        {
+                            data.状态_冰冻 = 0;
+                        }
+                        //范围伤害
+                        List<Data_单位主属性> 范围_敌人 = new List<Data_单位主属性>();
+                        if (Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行) != null)
+                            范围_敌人.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行));
+                        for (int i = 0; i < 范围_敌人.Count; i++)
+                        {
+                            if (范围_敌人[i] != null)
+                            {
+                                if (判断_目标判断_范围(范围_敌人[i]))
+                                {
+                                    //防具穿透类型
+                                    if ((范围_敌人[i].防具_当前值 > 0 && 范围_敌人[i].防具_名称 != "" && 范围_敌人[i].防具_特性_穿透抵挡) || 范围_敌人[i].特性_穿透抵挡)
+                                    {
+                                        break;
+                                    }
+                                    //范围伤害
+                                    输出.输出_伤害(this.gameObject, 范围_敌人[i].gameObject, 溅射伤害, 伤害_攻击类型.元素, 伤害_属性类型.火焰, 伤害_弹药类型.范围伤害);
+                                    溅射伤害 *= 0.75f;
+                                    输出.输出_状态(范围_敌人[i].gameObject, "受伤");
+                                    //解冻
+                                    if (范围_敌人[i].状态_冰冻 > 0)
+                                    {
+                                        范围_敌人[i].状态_冰冻 = 0;
+                                    }
+                                }
+                            }
+                        }
+                    }
+                }
+            }
+        }
+    }
+    #endregion
+
+    #region 校验
+    //校验目标
+    bool 判断_目标判断(Data_单位主属性 data)
+    {
+        if (data.生命值_当前值 <= 0)
+            return false;
+        if (Data_主属性.判断_阵营 == data.判断_阵营)
+            return false;
+        if (data.特性_无法被子弹检测)
+            return false;
+        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+            if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
+                return false;
+        return true;
+    }
+    //校验范围目标
+    bool 判断_目标判断_范围(Data_单位主属性 data)
+    {
+        if (data.生命值_当前值 <= 0)
+            return false;
+        if (Data_主属性.判断_阵营 == data.判断_阵营)
+            return false;
+        if (data.特性_无法被子弹检测)
+            return false;
+        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+            if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
+                return false;
+        if (Mathf.Abs(this.transform.position.x - data.transform.position.x) - data.判断_厚度 <= 1.5f)       //与范围溅射之间距离
+        {
+            if (Data_主属性.判断_行 == data.判断_行)           //同行
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+    #endregion
+
+    #region 事件堆
+    private void 响应_事件响应(string type, EventObject obj)
+    {
+        if (obj.name == "DEATH")
+        {
+            Destroy(this.gameObject);
+        }
+    }
+    #endregion
+}

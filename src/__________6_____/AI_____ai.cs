@@ -1,0 +1,189 @@
+using UnityEngine;
+using System.Collections.Generic;
+using System.Linq;
+
+public class AI_豌豆教父ai : MonoBehaviour {
+    //基础属性, 子弹性质, 音效集
+    public Data_单位主属性 Data_主属性;
+    public GameObject 物体_BUFF;
+    public GameObject 物体_子弹;
+    public List<AudioClip> 音效_攻击 = new List<AudioClip>();
+    public List<AudioClip> 音效_BUFF = new List<AudioClip>();
+    //动画状态机
+    public string 状态机_当前动画;
+
+    void Start() {
+        Mannger_游戏管理器 manngerClone = Mannger_游戏管理器.GetMannger;
+        InvokeRepeating("行动_目标集判断" , manngerClone.检测_时间点 , manngerClone.检测_时间间隔);
+        manngerClone.检测_时间点 += Time.deltaTime;
+        if (manngerClone.检测_时间点 > manngerClone.检测_时间上限) {
+            manngerClone.检测_时间点 = 0;
+        }
+
+        Data_主属性.状态机_状态 = "stand";
+        Data_主属性.Data_Arm.AddEventListener("frameEvent" , 响应_事件响应);
+
+        Update();
+    }
+    void Update() {
+        行动_生命值检测();
+        行动_状态机();
+        行动_动画更新();
+        行动_层更新();
+    }
+    void 行动_生命值检测() {
+        if (Data_主属性.生命值_当前值 <= 0) {
+            Destroy(gameObject);
+        }
+    }
+    void 行动_层更新() {
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(this.transform.position.y * -100);
+    }
+    void 行动_动画更新() {
+        Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸 , Data_主属性.属性修正_尺寸 , Data_主属性.属性修正_尺寸);
+        Data_主属性.Data_Arm.transform.localPosition = new Vector2(0 , Data_主属性.判断_高度);
+
+        if (Data_主属性.状态机_状态 != 状态机_当前动画) {
+            状态机_当前动画 = Data_主属性.状态机_状态;
+            int 参量_动画增 = 0;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 参量_动画增.ToString() , -1 , -1 , 0 , null , DragonBones.AnimationFadeOutMode.SameLayerAndGroup);
+        }
+
+        if (Data_主属性.状态机_状态 == "stand") {
+            Data_主属性.Data_Arm.animation.timeScale = Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_移动速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度 * UnityEngine.Random.Range(0.8f , 1.2f);
+        }
+        if (Data_主属性.状态机_状态 == "attack") {
+            Data_主属性.Data_Arm.animation.timeScale = Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_攻击速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度 * UnityEngine.Random.Range(0.8f , 1.2f);
+        }
+        if (Data_主属性.状态机_状态 == "spell") {
+            Data_主属性.Data_Arm.animation.timeScale = Data_主属性.属性修正_全局速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度 * UnityEngine.Random.Range(0.8f , 1.2f);
+        }
+
+    }
+    void 行动_状态机() {
+        if (Data_主属性.判断_当前目标 != null && 判断_目标判断(Data_主属性.判断_当前目标) == false) {
+            Data_主属性.判断_当前目标 = null;
+        }
+
+        string 参量_状态副本 = Data_主属性.状态机_状态;
+        Data_主属性.判断_当前方向 = Data_主属性.判断_前进方向;
+
+        if (Data_主属性.特征_无法攻击 == false && 参量_状态副本 == "stand") {
+            状态改变_攻击();
+        }
+
+        if (Data_主属性.攻击_间隔 < Data_主属性.攻击_间隔上限) {
+            Data_主属性.攻击_间隔 += Time.deltaTime * Data_主属性.属性修正_全局速度 * Data_主属性.属性修正_攻击速度 * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度;
+        }
+
+
+        switch (参量_状态副本) {
+            case "stand":
+                break;
+            case "attack":
+                if (Data_主属性.特征_无法攻击 == true) {
+                    状态机_当前动画 = "";
+                    Data_主属性.状态机_状态 = "stand";
+                }
+                break;
+            case "death":
+                break;
+            default:
+                break;
+        }
+
+
+    }
+    void 行动_目标集判断() {
+        if (Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.判断_行 != 0) {
+            List<Data_单位主属性> 参量_目标数据集 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
+            for (int i = 0; i < 参量_目标数据集.Count; i++) {
+                if (参量_目标数据集[i] != null && 判断_目标判断(参量_目标数据集[i]) == true) {
+                    Data_主属性.判断_当前目标 = 参量_目标数据集[i];
+                    break;
+                }
+            }
+        }
+    }
+    void 状态改变_攻击() {
+        if (Data_主属性.判断_当前目标 != null && Data_主属性.攻击_间隔 >= Data_主属性.攻击_间隔上限 && Data_主属性.状态机_状态 != "attack") {
+            状态机_当前动画 = "";
+            Data_主属性.状态机_状态 = "attack";
+        }
+    }
+    bool 判断_目标判断(Data_单位主属性 data) {
+        if (data.生命值_当前值 <= 0) {
+            return false;
+        }
+        if (Data_主属性.判断_阵营 == data.判断_阵营) {
+            return false;
+        }
+        if (data.特性_无法被单位检测) {
+            return false;
+        }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) {
+            return false;
+        }
+        if (Data_主属性.判断_当前方向 > 0) {
+            if (data.transform.position.x < this.transform.position.x) {
+                return false;
+            }
+        } else if (data.transform.position.x > this.transform.position.x) {
+            return false;
+        }
+        if (Vector2.Distance(this.transform.position , data.transform.position) > Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) {
+            return false;
+        }
+        if (data.判断_行 != Data_主属性.判断_行) {
+            return false;
+        }
+        return true;
+    }
+
+    void 响应_事件响应(string type , DragonBones.EventObject obj) {
+        switch (obj.name) {
+            case "ATTACK":
+                Data_主属性.攻击_间隔 = UnityEngine.Random.Range(-0.1f , 0.1f);
+                输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0 , 音效_攻击.Count)]);
+                Data_子弹主属性 data = Instantiate(物体_子弹, this.transform.position + new Vector3(Data_主属性.判断_当前方向 * 1 , 0 , 0) , Quaternion.identity).GetComponent<Data_子弹主属性>();
+                data.判断_阵营 = Data_主属性.判断_阵营;
+                data.攻击_伤害值 = Data_主属性.攻击_伤害值;
+                data.判断_行 = Data_主属性.判断_行;
+                data.生命值_上限值 = 1;
+                data.生命值_当前值 = 1;
+                data.移动_方向 = new Vector2(Data_主属性.判断_当前方向 , 0);
+                data.移动_移动速度 = 12;
+                data.判断_高度 = 1.2f;
+                data.碰撞_碰撞箱上位置 = data.transform.position.x;
+                data.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸 , Data_主属性.属性修正_尺寸 , Data_主属性.属性修正_尺寸);
+                break;
+            case "ATTACK_END":
+                Data_主属性.状态机_状态 = "stand";
+                break;
+            case "SPELL_END":
+                Data_主属性.状态机_状态 = "stand";
+                break;
+            case "DEATH":
+                Destroy(gameObject);
+                break;
+        }
+    }
+
+    public void Buff( Data_单位主属性 data ) {
+        TX_动画特效 特效_影子clone = Instantiate(物体_BUFF).GetComponent<TX_动画特效>();
+        特效_影子clone.transform.position = new Vector2( data.transform.position.x  , data.transform.position.y + data.判断_高度 + data.判断_身高 * data.属性修正_尺寸 * 1.25f );
+
+        data.攻击_伤害值 += 20;
+        data.生命值_上限值 += 300;
+        data.生命值_当前值 += 300;
+        data.属性修正_尺寸 *= 1.15f;
+
+        输出.输出_状态( data.gameObject , "豌豆教父BUFF" , 1);
+        输出.输出_音效(音效_BUFF[UnityEngine.Random.Range( 0 , 音效_BUFF.Count)] );
+
+        状态机_当前动画 = "";
+        Data_主属性.状态机_状态 = "spell";
+
+
+    }
+}
