@@ -241,7 +241,7 @@ public class AI_幽灵辣椒ai : MonoBehaviour
         { return false; }
         if (Data_主属性.判断_阵营 == data.判断_阵营)
         { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.通用 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         { return false; }
         if (Vector2.Distance(transform.position, data.transform.position) > Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸)
         {

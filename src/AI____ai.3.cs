@@ -177,7 +177,7 @@ public class AI_山竹花ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.通用 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
@@ -232,7 +232,7 @@ public class AI_山竹花ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.通用 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {

@@ -98,7 +98,7 @@ public class BAI_深海巨尸子弹ai : MonoBehaviour
         if (data.特性_无法被子弹检测)
             return false;
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.普通近战 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
 
         return true;

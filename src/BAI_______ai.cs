@@ -139,7 +139,7 @@ public class BAI_榴莲投手子弹ai : MonoBehaviour
         if (data.特性_无法被子弹检测)
             return false;
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.普通近战 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
 
         return true;
@@ -159,7 +159,7 @@ public class BAI_榴莲投手子弹ai : MonoBehaviour
         if (data.特性_无法被子弹检测)
             return false;
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.普通近战 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
 
         if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= 1.5f))
@@ -179,7 +179,7 @@ public class BAI_榴莲投手子弹ai : MonoBehaviour
         if (data.特性_无法被子弹检测)
             return false;
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.普通近战 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
 
         if (!(Mathf.Abs(transform.position.x - data.transform.position.x) - data.判断_厚度 <= 2.5f))

@@ -94,7 +94,7 @@ public class BAI_毒蝎草子弹ai : MonoBehaviour
         if (data.特性_无法被子弹检测)
             return false;
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.普通近战 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
             return false;
 
         return true;

@@ -184,7 +184,7 @@ public class AI_Z科技悬浮机器人ai : MonoBehaviour
 
     private void 行动_目标集判断()
     {
-        if (Data_主属性.判断_行 != 单位_行.无) 
+        if (Data_主属性.判断_行 != 0) 
 		{
             List<Data_单位主属性> 列表 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
             for (int a = 0; a < 列表.Count; ++a)
@@ -236,16 +236,16 @@ public class AI_Z科技悬浮机器人ai : MonoBehaviour
 
     private void 事件响应_伤害(object[] A)
     {
-        单位_行 行 = (单位_行)A[3];
+        伤害_弹药类型 行 = (伤害_弹药类型)A[3];
         switch (行)
         {
-            case 单位_行.铁丝网:
+            case 伤害_弹药类型.常规近战:
                 输出.输出_音效(音效_铁桶[UnityEngine.Random.Range(0, 音效_铁桶.Count)]);
                 break;
-            case 单位_行.铁块桶:
+            case 伤害_弹药类型.直线弹药:
                 输出.输出_音效(音效_铁桶[UnityEngine.Random.Range(0, 音效_铁桶.Count)]);
                 break;
-            case 单位_行.盾牌:
+            case 伤害_弹药类型.范围伤害:
                 输出.输出_音效(音效_铁桶[UnityEngine.Random.Range(0, 音效_铁桶.Count)]);
                 break;
         }
@@ -256,7 +256,7 @@ public class AI_Z科技悬浮机器人ai : MonoBehaviour
         if (data.生命值_当前值 <= 0) { return false; }
         if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; }
         if (data.特性_无法被单位检测) { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.悬空 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
             if (data.transform.position.x < transform.position.x) { return false; }

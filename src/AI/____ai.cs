@@ -178,7 +178,7 @@ public class AI_闹鬼幽灵ai : MonoBehaviour
             return false;
         }
         if (
-            !(data.判断_碰撞类型 == 单位_碰撞类型.绝对
+            !(data.判断_碰撞类型 == 单位_碰撞类型.地面
             || data.判断_碰撞类型 == 单位_碰撞类型.低矮
             || data.判断_碰撞类型 == 单位_碰撞类型.低空))
         {

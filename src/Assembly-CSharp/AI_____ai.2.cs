@@ -187,7 +187,7 @@ public class AI_魔法柠檬ai : MonoBehaviour
         if (data.特性_无法被单位检测 == true) { return false; }
 
         //判断碰撞类型
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
 
         //判断方向
         if (Data_主属性.判断_当前方向 > 0)

@@ -125,7 +125,7 @@ public class BAI_燃爆豌豆火焰子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         return true;
@@ -139,7 +139,7 @@ public class BAI_燃爆豌豆火焰子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         if (Mathf.Abs(this.transform.position.x - data.transform.position.x) - data.判断_厚度 <= 2f)       //与范围溅射之间距离

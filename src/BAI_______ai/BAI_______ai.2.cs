@@ -122,7 +122,7 @@ public class BAI_火龙果炮子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         return true;
@@ -136,7 +136,7 @@ public class BAI_火龙果炮子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         if (Mathf.Abs(this.transform.position.x - data.transform.position.x) - data.判断_厚度 <= 2.5f)       //与范围溅射之间距离

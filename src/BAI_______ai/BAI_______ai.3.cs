@@ -112,7 +112,7 @@ public class BAI_燃爆豌豆子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         return true;
@@ -126,7 +126,7 @@ public class BAI_燃爆豌豆子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         if (data.特性_点燃豌豆 == false)

@@ -84,7 +84,7 @@ public class BAI_竹笋炮子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
             if (data.判断_碰撞类型 != 单位_碰撞类型.低空)
                 return false;
         return true;

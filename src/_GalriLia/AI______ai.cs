@@ -163,7 +163,7 @@ public class AI_魔法闪耀根ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.中心 &&
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低矮 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {

@@ -228,7 +228,7 @@ public class AI_热狗小鬼ai : MonoBehaviour
 
 	private void 行动_目标集判断()
 	{
-		if (Data_主属性.判断_行 != Row.无)
+		if (Data_主属性.判断_行 != 0)
 		{
 
 			List<Data_单位主属性> target = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
@@ -268,7 +268,7 @@ public class AI_热狗小鬼ai : MonoBehaviour
 
 		if (data.特性_无法被单位检测) return false;
 
-		if (data.判断_碰撞类型 != 单位_碰撞类型.落地 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
+		if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
 
 		if (Data_主属性.判断_当前方向 > 0)
 		{
@@ -302,7 +302,7 @@ public class AI_热狗小鬼ai : MonoBehaviour
 
 		if (data.特性_无法被单位检测) return false;
 
-		if (data.判断_碰撞类型 != 单位_碰撞类型.落地 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
+		if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
 
 		if (Data_主属性.判断_当前方向 > 0)
 		{

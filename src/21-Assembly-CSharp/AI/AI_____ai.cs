@@ -51,7 +51,7 @@ public class AI_榴莲投手ai : MonoBehaviour
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
             var _temp = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + _temp.ToString(), -1f, -1, 0.0f, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + _temp.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         //速度更新
@@ -156,7 +156,7 @@ public class AI_榴莲投手ai : MonoBehaviour
 
         if (!data.判断_障碍物)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {//——————单位为空中
             return false;
         }
@@ -211,7 +211,7 @@ public class AI_榴莲投手ai : MonoBehaviour
 
         if (data.判断_障碍物)
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {//——————单位为空中
             return false;
         }

@@ -60,7 +60,7 @@ public class AI_毁灭菇ai : MonoBehaviour
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
             int _temp = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + _temp.ToString(), -1f, -1, 0.0f, null, AnimationFadeOutMode.SameLayerAndGroup);
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + _temp.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
 
         //速度更新
@@ -105,7 +105,7 @@ public class AI_毁灭菇ai : MonoBehaviour
             return false;
 
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.伏地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.伏地)
         {//——————单位为空中
             return false;
         }
@@ -131,7 +131,7 @@ public class AI_毁灭菇ai : MonoBehaviour
             return false;
 
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.伏地)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.伏地)
         {//——————单位为空中
             return false;
         }

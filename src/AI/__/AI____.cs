@@ -121,7 +121,7 @@ public class AI_大喷菇ai : MonoBehaviour
         if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; };
         if (data.特性_无法被单位检测)
         { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.完美 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
             if (data.transform.position.x < transform.position.x)

@@ -254,7 +254,7 @@ public class AI_海盗小鬼盾僵尸ai : MonoBehaviour
         if (data.生命值_当前值 <= 0) return false;
         if (Data_主属性.判断_阵营 == data.判断_阵营) return false;
         if (data.特性_无法被单位检测 == true) return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.正常 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
 
         if (Data_主属性.判断_当前方向 > 0)
         {

@@ -308,7 +308,7 @@ public class AI_玻璃门僵尸ai : MonoBehaviour
 
         if (data.特性_无法被单位检测) return false;
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.支撑 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
 
 
         if (Data_主属性.判断_当前方向 > 0)
@@ -336,7 +336,7 @@ public class AI_玻璃门僵尸ai : MonoBehaviour
     {
         伤害_攻击类型 I0 = (伤害_攻击类型)A[3];
         GameObject J = (GameObject)A[5];
-        if (I0 == 伤害_攻击类型.切割 || I0 == 伤害_攻击类型.撞击 || I0 == 伤害_攻击类型.穿刺)
+        if (I0 == 伤害_攻击类型.切割 || I0 == 伤害_攻击类型.钝伤 || I0 == 伤害_攻击类型.刺穿)
         {
             if (Data_主属性.防具_当前值 > 0)
             {

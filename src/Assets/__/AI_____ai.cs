@@ -52,7 +52,7 @@ public class AI_沉默苹果ai : MonoBehaviour
         GameObject 攻击 = (GameObject)A[5];
         if (!被吃掉)
         {
-            if ((伤害_攻击类型)A[3] == 伤害_攻击类型.元素)
+            if ((int)A[3] == 0)
             {
                 if (Data_主属性.生命值_当前值 <= 0)
                 {

@@ -226,7 +226,7 @@ public class AI_胖墩僵尸ai : MonoBehaviour
             {
                 if (!data.特性_无法被单位检测)
                 {
-                    if (data.判断_碰撞类型 == 单位_碰撞类型.无 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空)
+                    if (data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空)
                     {
                         if (((Data_主属性.判断_当前方向 <= 0f) ? (data.transform.position.x <= base.transform.position.x + data.判断_厚度) : (data.transform.position.x >= base.transform.position.x - data.判断_厚度)) && Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸 && data.判断_行 == Data_主属性.判断_行 && (!(Data_主属性.判断_当前目标 != null) || !(data != Data_主属性.判断_当前目标) || !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 >= Vector2.Distance(base.transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度)))
                         {

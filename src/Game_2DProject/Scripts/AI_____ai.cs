@@ -242,7 +242,7 @@ public class AI_荆棘剑龙ai : MonoBehaviour
         if (data.生命值_当前值 <= 0) { return false; }
         if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; }
         if (data.特性_无法被单位检测) { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.近身 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
             if (data.transform.position.x < transform.position.x) { return false; }
@@ -260,7 +260,7 @@ public class AI_荆棘剑龙ai : MonoBehaviour
         if (data.生命值_当前值 <= 0) { return false; }
         if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; }
         if (data.特性_无法被单位检测) { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.近身 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
             if (data.transform.position.x >= transform.position.x - data.判断_厚度) { return false; }
@@ -290,7 +290,7 @@ public class AI_荆棘剑龙ai : MonoBehaviour
         if (data.生命值_当前值 <= 0) { return false; }
         if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; }
         if (data.特性_无法被单位检测) { return false; }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.近身 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         if (Data_主属性.判断_当前方向 > 0)
         {
             if (data.transform.position.x > transform.position.x - data.判断_厚度) { return false; }

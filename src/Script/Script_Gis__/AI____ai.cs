@@ -155,7 +155,7 @@ public class AI_侍卫菇ai : MonoBehaviour
 		bool flag = data.生命值_当前值 > 0f;
 		bool flag2 = this.Data_主属性.判断_阵营 != data.判断_阵营;
 		bool flag3 = !data.特性_无法被单位检测;
-		bool flag4 = data.判断_碰撞类型 == 单位_碰撞类型.无碰撞 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空;
+		bool flag4 = data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空;
 		if (!flag || !flag2 || !flag3 || !flag4)
 		{
 			return false;

@@ -129,7 +129,7 @@ public class AI_坚果墙ai : MonoBehaviour
     }
     private void 事件响应_伤害(params object[] A)
     {
-        if((int)A[3] == (int)伤害_攻击类型.挥砍)
+        if((int)A[3] == (int)伤害_攻击类型.切割)
         {
             受伤 = 0.5f;
         }

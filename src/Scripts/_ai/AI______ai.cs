@@ -135,7 +135,7 @@ public class AI_垃圾桶僵尸ai : MonoBehaviour
 
             //无视双穿
             Data_主属性.判断_厚度 = 0;
-            Data_主属性.判断_体型 = 单位_体型.小;
+            Data_主属性.判断_体型 = 0;
 
             //穿刺增加
             Data_主属性.防具_修正_穿刺抗性 = 0.75f;
@@ -544,7 +544,7 @@ public class AI_垃圾桶僵尸ai : MonoBehaviour
     void 行动_目标集判断()
     {
         //如果自己的行为层级不为Ground
-        if (Data_主属性.判断_行 != 单位_判断行.Ground)
+        if (Data_主属性.判断_行 != 0)
         {
             //获取单位集
             List<Data_单位主属性> tdata = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);

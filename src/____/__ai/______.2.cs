@@ -93,7 +93,7 @@ public class BAI_荆棘射手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
             return false;
 
         return true;

@@ -114,7 +114,7 @@ public class BAI_西瓜投手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || 
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 || 
               data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
       
@@ -132,7 +132,7 @@ public class BAI_西瓜投手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空 ||
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 ||
               data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
         if (!((Mathf.Abs(this.transform.position.x - data.transform.position.x) - data.判断_厚度) <= 1.5f))
@@ -149,7 +149,7 @@ public class BAI_西瓜投手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空 ||
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空 ||
               data.判断_碰撞类型 == 单位_碰撞类型.飞行 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.伏地))
             return false;
         if (!((Mathf.Abs(this.transform.position.x - data.transform.position.x) - data.判断_厚度) <= 2.5f) ||

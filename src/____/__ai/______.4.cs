@@ -92,7 +92,7 @@ public class BAI_豌豆射手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
             return false;
 
         return true;
@@ -106,7 +106,7 @@ public class BAI_豌豆射手子弹ai : MonoBehaviour
             return false;
         if (data.特性_无法被子弹检测)
             return false;
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
             return false;
         if (!data.特性_点燃豌豆)
             return false;

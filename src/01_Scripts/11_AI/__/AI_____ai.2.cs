@@ -239,7 +239,7 @@ public class AI_火龙小鬼ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.空中 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }

@@ -149,7 +149,7 @@ public class AI_燃爆机关豌豆ai : MonoBehaviour
         if (data.特性_无法被单位检测)
             return false;
         //切换可行走判断
-        if (data.判断_碰撞类型 != 单位_碰撞类型.常规 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
             return false;
         //判断目标是否在前方
         if (Data_主属性.判断_当前方向 > 0 && !(data.transform.position.x >= transform.position.x))
@@ -175,7 +175,7 @@ public class AI_燃爆机关豌豆ai : MonoBehaviour
         if (data.特性_无法被单位检测)
             return false;
         //切换可行走判断
-        if (data.判断_碰撞类型 != 单位_碰撞类型.常规 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 &&
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低空 && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.伏地)
             return false;
 
@@ -185,7 +185,7 @@ public class AI_燃爆机关豌豆ai : MonoBehaviour
     }
     private void 事件响应_伤害(object[] A)
     {
-        if ((伤害_弹药类型)A[2] == 伤害_弹药类型.秒杀)
+        if ((伤害_属性类型)A[2] == 伤害_属性类型.物理)
         {
             Data_主属性.生命值_当前值 = 0;
         }

@@ -173,7 +173,7 @@ public class AI_燃爆豌豆ai : MonoBehaviour
         if (data.特性_无法被单位检测)
             return false;
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.待机 &&
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低矮 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低空)
             return false;
@@ -209,7 +209,7 @@ public class AI_燃爆豌豆ai : MonoBehaviour
         if (data.特性_无法被单位检测)
             return false;
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.待机 &&
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低矮 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低空 && 
             data.判断_碰撞类型 != 单位_碰撞类型.飞行 &&

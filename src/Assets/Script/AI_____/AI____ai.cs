@@ -161,7 +161,7 @@ public class AI_蒲公英ai : MonoBehaviour
             return false;
         if (data.特性_无法被单位检测)      // 隐身单位
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
             return false;
         if (Vector2.Distance(transform.position, data.transform.position) > Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸)
             return false;
@@ -180,7 +180,7 @@ public class AI_蒲公英ai : MonoBehaviour
             return false;
         if (data.特性_无法被单位检测)      // 隐身单位
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
             return false;
         if (Vector2.Distance(transform.position, data.transform.position) > Data_主属性.攻击_范围 * 1.1f * Data_主属性.属性修正_尺寸)
             return false;

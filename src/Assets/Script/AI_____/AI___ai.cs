@@ -287,7 +287,7 @@ public class AI_蛇草ai : MonoBehaviour
             return false;
         if (data.特性_无法被单位检测)      // 隐身单位
             return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) //是否识别其他碰撞类型单位
             return false;
         if (Data_主属性.判断_当前方向 > 0)                          // 方向合法性
         {

@@ -184,7 +184,7 @@ public class AI_油糊地衣ai : MonoBehaviour
         }
 
         if (
-            data.判断_碰撞类型 != 单位_碰撞类型.普通 &&
+            data.判断_碰撞类型 != 单位_碰撞类型.地面 &&
             data.判断_碰撞类型 != 单位_碰撞类型.低矮
             )
         {

@@ -217,7 +217,7 @@ public class AI_史莱姆僵尸ai : MonoBehaviour
             if (data.生命值_当前值 <= 0) { return false; }
             if (Data_主属性.判断_阵营 == data.判断_阵营) { return false; }
             if (data.特性_无法被单位检测) { return false; }
-            if (data.判断_碰撞类型 != 单位_碰撞类型.常规 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
+            if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) { return false; }
         }
         {//目标范围是否包含自身:当单位作为玩家攻击方向向右时要判断右侧的单位,反之亦然
             if (Data_主属性.判断_当前方向 > 0)
@@ -246,7 +246,7 @@ public class AI_史莱姆僵尸ai : MonoBehaviour
     //事件响应-伤害
     private void 事件响应_伤害(object[] A)
     {
-        if ((int)A[2] == (int)伤害_弹药类型.火焰)
+        if ((int)A[2] == (int)伤害_属性类型.火焰)
         {
             输出.输出_状态(this.gameObject, "史莱姆点燃", 2);
         }

@@ -277,7 +277,7 @@ public class AI_舞者僵尸ai : MonoBehaviour
     //目标集检测
     void 行动_目标集判断()
     {
-        if (Data_主属性.判断_行 != 单位_行.锁定)
+        if (Data_主属性.判断_行 != 0)
         {
             List<Data_单位主属性> T = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
 

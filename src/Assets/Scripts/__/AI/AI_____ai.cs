@@ -262,7 +262,7 @@ public class AI_忍者僵尸ai : MonoBehaviour
     }
     void 行动_目标集判断()
     {
-        if (Data_主属性.判断_行 != 单位_判断_行.禁止)
+        if (Data_主属性.判断_行 != 0)
         {
             List<Data_单位主属性> 单位集合 = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
             for (int i = 0; i < 单位集合.Count; i++)
@@ -350,7 +350,7 @@ public class AI_忍者僵尸ai : MonoBehaviour
             }
             else
             {
-                if (data.判断_碰撞类型 != 单位_碰撞类型.饱和)
+                if (data.判断_碰撞类型 != 单位_碰撞类型.地面)
                 {
                     return false;
                 }

@@ -176,7 +176,7 @@ public class AI_荆棘魔地刺ai : MonoBehaviour
 		if (data.生命值_当前值 <= 0) {return false;}//不自动攻击死亡的敌人
 		if (Data_主属性.判断_阵营 == data.判断_阵营) {return false;}
 		if (data.特性_无法被单位检测) {return false;}
-		if (data.判断_碰撞类型 != 单位_碰撞类型.屏障 && data.判断_碰撞类型 != 单位_碰撞类型.低矮) {return false;}
+		if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮) {return false;}
 		if (Vector2.Distance(transform.position, data.transform.position)-data.判断_厚度 > Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸 || data.判断_行 != Data_主属性.判断_行) {return false;}
 		return true;
 	} 

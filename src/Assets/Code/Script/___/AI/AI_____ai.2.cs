@@ -132,7 +132,7 @@ public class AI_西瓜投手ai : MonoBehaviour
         if (!(data.生命值_当前值 > 0)) return false;
         if (Data_主属性.判断_阵营 == data.判断_阵营) return false;
         if (data.特性_无法被单位检测 || !data.判断_障碍物) return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 
             && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
         if(Data_主属性.判断_当前方向 > 0){
             if(!(data.transform.position.x >= transform.position.x)) return false;
@@ -150,7 +150,7 @@ public class AI_西瓜投手ai : MonoBehaviour
         if (!(data.生命值_当前值 > 0)) return false;
         if (Data_主属性.判断_阵营 == data.判断_阵营) return false;
         if (data.特性_无法被单位检测 || data.判断_障碍物) return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 
             && data.判断_碰撞类型 != 单位_碰撞类型.飞行 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
         if(Data_主属性.判断_当前方向 > 0){
             if(!(data.transform.position.x >= transform.position.x)) return false;

@@ -125,7 +125,7 @@ public class AI_裂荚豌豆ai : MonoBehaviour
         if (!(data.生命值_当前值 > 0)) return false;
         if (Data_主属性.判断_阵营 == data.判断_阵营) return false;
         if (data.特性_无法被单位检测) return false;
-        if (data.判断_碰撞类型 != 单位_碰撞类型.普通 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空) return false;
         if (Vector2.Distance(transform.position, data.transform.position) > Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸) return false;
         if (data.判断_行 != Data_主属性.判断_行) return false;
         return true;

@@ -223,7 +223,7 @@ public class AI_胆小菇ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.漂浮 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)//单位无法被检测
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)//单位无法被检测
         {
             return false;
         }

@@ -137,15 +137,15 @@ public class AI_Z科技旗帜ai : MonoBehaviour
     void 事件响应_伤害(object[] A)
     {
         int 类型ID = (int)A[3];
-        if (类型ID == (int)伤害_攻击类型.直接)
+        if (类型ID == (int)伤害_弹药类型.直线弹药)
         {
             输出.输出_音效(音效_受伤[UnityEngine.Random.Range(0, 音效_受伤.Count)]);
         }
-        if (类型ID == (int)伤害_攻击类型.范围)
+        if (类型ID == (int)伤害_弹药类型.范围伤害)
         {
             输出.输出_音效(音效_受伤[UnityEngine.Random.Range(0, 音效_受伤.Count)]);
         }
-        if (类型ID == (int)伤害_攻击类型.常规)
+        if (类型ID == (int)伤害_弹药类型.常规近战)
         {
             输出.输出_音效(音效_受伤[UnityEngine.Random.Range(0, 音效_受伤.Count)]);
         }

@@ -281,7 +281,7 @@ public class AI_乌龟骑手僵尸ai : MonoBehaviour
             return false;
         }
         
-        if (data.判断_碰撞类型 != 单位_碰撞类型.站立 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
@@ -334,7 +334,7 @@ public class AI_乌龟骑手僵尸ai : MonoBehaviour
             return false;
         }
 
-        if (data.判断_碰撞类型 != 单位_碰撞类型.站立 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }

@@ -239,7 +239,7 @@ public class AI_深海巨尸ai : MonoBehaviour
         {
             return false;
         }
-        if(data.判断_碰撞类型 != 单位_碰撞类型.空地  && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.伏地
+        if(data.判断_碰撞类型 != 单位_碰撞类型.地面  && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.伏地
             && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
@@ -307,7 +307,7 @@ public class AI_深海巨尸ai : MonoBehaviour
             return false;
         }
 
-        if(data.判断_碰撞类型 != 单位_碰撞类型.空地  && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.伏地
+        if(data.判断_碰撞类型 != 单位_碰撞类型.地面  && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.伏地
             && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;

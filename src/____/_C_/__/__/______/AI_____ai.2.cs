@@ -216,7 +216,7 @@ public class AI_宇宙西瓜ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无碰撞 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
         {
             return false;
         }
@@ -265,7 +265,7 @@ public class AI_宇宙西瓜ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无碰撞 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮)
         {
             return false;
         }

@@ -375,7 +375,7 @@ public class AI_读报僵尸ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低矮 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
@@ -415,7 +415,7 @@ public class AI_读报僵尸ai : MonoBehaviour
     }
     void 事件响应_伤害(object[] A)
     {
-        if ((伤害_弹药类型)A[2] == 伤害_弹药类型.蓝冰碎)
+        if ((伤害_属性类型)A[2] == 伤害_属性类型.火焰)
         {
             if (Data_主属性.防具_当前值 > 0f)
             {

@@ -134,7 +134,7 @@ public class BAI_寒冰豌豆子弹ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.基础 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }
@@ -155,7 +155,7 @@ public class BAI_寒冰豌豆子弹ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.基础 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空)
         {
             return false;
         }

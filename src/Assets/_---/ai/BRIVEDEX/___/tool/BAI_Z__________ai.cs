@@ -92,7 +92,7 @@ public class BAI_Z科技压制者机器人子弹ai : MonoBehaviour
         {
             return false;
         }
-        if (data.判断_碰撞类型 != 单位_碰撞类型.无 && data.判断_碰撞类型 != 单位_碰撞类型.低空)//碰撞类型
+        if (data.判断_碰撞类型 != 单位_碰撞类型.地面 && data.判断_碰撞类型 != 单位_碰撞类型.低空)//碰撞类型
         {
             return false;
         }

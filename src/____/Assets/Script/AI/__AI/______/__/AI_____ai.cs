@@ -415,7 +415,7 @@ public class AI_电鱼僵尸ai : MonoBehaviour
             return false;
         }
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体_地 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空))
         {
             return false;
         }
@@ -471,7 +471,7 @@ public class AI_电鱼僵尸ai : MonoBehaviour
             return false;
         }
 
-        if (!(data.判断_碰撞类型 == 单位_碰撞类型.本体_地 || data.判断_碰撞类型 == 单位_碰撞类型.低矮))
+        if (!(data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮))
         {
             return false;
         }

@@ -1,0 +1,284 @@
+// The host's assets: what the Unity project's prefabs and Resources folder would hold, built from plain placeholder
+// data files in Assets/ (prefabs.tsv, levels.tsv) and registered with the stand-in engine's Resources.
+// A prefab line:  name <TAB> kind <TAB> field=value <TAB> field=value ...
+//   kind: unit (Data_单位主属性 + its AI classes), bullet (Data_子弹主属性 + BAI class), effect (a TX class), debris,
+//         sun, object (plain components).
+//   ai=A,B       the behaviour classes added to the prefab
+//   arm=NAME     the armature name (default: 标签 for units, else the prefab name); noarm=1 for none
+//   click=1      a "点击碰撞" child collider the player can click
+//   卡.F=V       a field of the unit's card (Data_卡槽) in the card picker
+//   F=V          a field of the first component that has it (Class.F=V to name the component); values: numbers,
+//                true/false, enum names, x,y vectors, @prefab references, a|b|c lists
+// Every field the data leaves empty is filled as the inspector would hold it: the unit's own Data_单位主属性,
+// Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child for a renderer
+// or Transform; the blank effect prefab for any other GameObject.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using DragonBones;
+using UnityEngine;
+using UnityEngine.Rendering;
+using UnityEngine.UI;
+
+public static class Prefabs
+{
+    public const int 单位层 = 11, 子弹层 = 8, 点击层 = 9, 行层 = 12, 水路层 = 4, 界面层 = 5;
+    public const string 空特效 = "Tx_空特效";
+
+    public static readonly Dictionary<string, GameObject> All = new Dictionary<string, GameObject>();
+    public static readonly Dictionary<string, Dictionary<string, string>> Cards = new Dictionary<string, Dictionary<string, string>>();
+    public static readonly List<string> Units = new List<string>();
+    public static readonly List<Dictionary<string, string>> Levels = new List<Dictionary<string, string>>();
+    static readonly Dictionary<string, AudioClip> clips = new Dictionary<string, AudioClip>();
+    public static Sprite 空图 = new Sprite { name = "空图" };
+    static string dir;
+
+    public static void Load(string assets)
+    {
+        dir = assets;
+        UnityFactory.factory.LoadDragonBonesData(Path.Combine(assets, "skeletons.tsv"));
+        var lines = Read("prefabs.tsv");
+        var made = new List<(GameObject, Dictionary<string, string>)>();
+        All[空特效] = Effect(空特效, typeof(TX_动画特效));
+        foreach (var f in lines) made.Add((Build(f), f));
+        foreach (var (g, f) in made) Fill(g, f);
+        foreach (var (g, f) in made) Link(g, g);
+        Link(All[空特效], All[空特效]);
+        foreach (var f in Read("levels.tsv")) Level(f);
+        foreach (var kv in All) UnityHost.RegisterAsset(kv.Key, kv.Value);
+    }
+
+    static List<Dictionary<string, string>> Read(string file) =>
+        File.ReadAllLines(Path.Combine(dir, file)).Where(l => l.Length > 0 && l[0] != '#').Select(l =>
+        {
+            var f = l.Split('\t');
+            var d = new Dictionary<string, string> { ["name"] = f[0], ["kind"] = f.Length > 1 ? f[1] : "" };
+            foreach (var kv in f.Skip(2).Where(x => x.Contains('='))) d[kv.Substring(0, kv.IndexOf('='))] = kv.Substring(kv.IndexOf('=') + 1);
+            return d;
+        }).ToList();
+
+    public static AudioClip Clip(string name) => clips.TryGetValue(name, out var c) ? c : clips[name] = new AudioClip(name);
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var g = new GameObject(name);
+        g.transform.SetParent(parent.transform);
+        g.transform.localPosition = new Vector3(0, 0, 0);
+        return g;
+    }
+
+    public static UnityArmatureComponent Armature(GameObject parent, string armature)
+    {
+        var arm = Child(parent, "Arm");
+        var a = arm.AddComponent<UnityArmatureComponent>();
+        a.armatureName = armature;
+        arm.AddComponent<SortingGroup>();
+        Child(arm, "Mesh").AddComponent<MeshRenderer>();
+        return a;
+    }
+
+    static BoxCollider2D Box(GameObject g, float w, float h, float ox, float oy, bool trigger = true)
+    {
+        var c = g.AddComponent<BoxCollider2D>();
+        c.size = new Vector2(w, h);
+        c.offset = new Vector2(ox, oy);
+        c.isTrigger = trigger;
+        return c;
+    }
+
+    static GameObject Effect(string name, Type type)
+    {
+        var g = UnityHost.NewPrefab(name);
+        g.AddComponent(type);
+        Armature(g, name);
+        return g;
+    }
+
+    static GameObject Build(Dictionary<string, string> f)
+    {
+        string name = f["name"], kind = f["kind"];
+        var g = UnityHost.NewPrefab(name);
+        All[name] = g;
+        var card = f.Where(kv => kv.Key.StartsWith("卡.")).ToDictionary(kv => kv.Key.Substring(2), kv => kv.Value);
+        if (card.Count > 0) Cards[name] = card;
+        var ai = f.TryGetValue("ai", out var s) ? s.Split(',').Select(TypeOf).ToList() : new List<Type>();
+        string arm = f.TryGetValue("arm", out var a) ? a : f.TryGetValue("标签", out var t) ? t : name;
+        switch (kind)
+        {
+            case "unit":
+                g.tag = "单位";
+                g.layer = 单位层;
+                g.AddComponent<Data_单位主属性>();
+                Box(g, 1, 1, 0, 0.5f);
+                Units.Add(name);
+                break;
+            case "bullet":
+                g.layer = 子弹层;
+                g.AddComponent<Data_子弹主属性>();
+                Box(g, 0.3f, 0.6f, 0, 0.3f);
+                break;
+            case "sun":
+                g.tag = "阳光";
+                g.layer = 子弹层;
+                Box(g, 1.5f, 1.5f, 0, 0);
+                break;
+            case "debris":
+                g.layer = 子弹层;
+                Box(g, 0.5f, 0.5f, 0, 0);
+                break;
+        }
+        foreach (var type in ai) g.AddComponent(type);
+        if (kind != "sun" && kind != "debris" && kind != "object" && !f.ContainsKey("noarm")) Armature(g, arm);
+        if (f.ContainsKey("click"))
+        {
+            var c = Child(g, "点击碰撞");
+            c.tag = "点击碰撞";
+            c.layer = 点击层;
+            Box(c, 1.2f, 1.5f, 0, 0.75f);
+        }
+        return g;
+    }
+
+    static Type TypeOf(string name) =>
+        typeof(Data_单位主属性).Assembly.GetType(name) ?? typeof(Component).Assembly.GetType("UnityEngine." + name) ??
+        throw new ArgumentException("prefabs.tsv: no class " + name);
+
+    // ---- fields ---------------------------------------------------------------------------------------------------
+
+    static void Fill(GameObject g, Dictionary<string, string> f)
+    {
+        foreach (var kv in f)
+        {
+            if (kv.Key is "name" or "kind" or "ai" or "arm" or "click" or "noarm" || kv.Key.StartsWith("卡.")) continue;
+            Set(g, kv.Key, kv.Value);
+        }
+    }
+
+    /// <summary>Sets a field, by name, on the first component of the object (or its children) that has it.</summary>
+    public static void Set(GameObject g, string key, string value)
+    {
+        string cls = key.Contains('.') ? key.Substring(0, key.IndexOf('.')) : null;
+        string field = cls == null ? key : key.Substring(cls.Length + 1);
+        foreach (var c in Components(g))
+        {
+            if (cls != null && c.GetType().Name != cls) continue;
+            var fi = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            if (fi == null) continue;
+            fi.SetValue(c, Value(fi.FieldType, value));
+            return;
+        }
+        throw new ArgumentException($"{g.name}: no field {key}");
+    }
+
+    static IEnumerable<Component> Components(GameObject g) =>
+        Enumerable.Range(0, 1).SelectMany(_ => new[] { g }.Concat(Descendants(g.transform)))
+            .SelectMany(o => o.GetComponents<Component>());
+
+    static IEnumerable<GameObject> Descendants(Transform t)
+    {
+        for (int i = 0; i < t.childCount; i++)
+        {
+            yield return t.GetChild(i).gameObject;
+            foreach (var d in Descendants(t.GetChild(i))) yield return d;
+        }
+    }
+
+    public static object Parse(Type t, string v)
+    {
+        if (t == typeof(string)) return v;
+        if (t == typeof(bool)) return v == "1" || v.Equals("true", StringComparison.OrdinalIgnoreCase);
+        if (t == typeof(int)) return int.Parse(v, CultureInfo.InvariantCulture);
+        if (t == typeof(float)) return float.Parse(v, CultureInfo.InvariantCulture);
+        if (t.IsEnum) return Enum.Parse(t, v);
+        var n = v.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray();
+        if (t == typeof(Vector2)) return new Vector2(n[0], n[1]);
+        if (t == typeof(Vector3)) return new Vector3(n[0], n[1], n.Length > 2 ? n[2] : 0);
+        if (t == typeof(Color)) return new Color(n[0], n[1], n[2], n.Length > 3 ? n[3] : 1);
+        throw new ArgumentException("cannot parse " + t.Name);
+    }
+
+    static object Ref(Type t, string v)
+    {
+        if (t == typeof(AudioClip)) return Clip(v);
+        if (t == typeof(Sprite)) return 空图;
+        if (!All.TryGetValue(v.TrimStart('@'), out var g)) throw new ArgumentException("prefabs.tsv: no prefab " + v);
+        return t == typeof(GameObject) ? g : (object)g.GetComponent(t);
+    }
+
+    static object Value(Type t, string v)
+    {
+        if (typeof(UnityEngine.Object).IsAssignableFrom(t)) return Ref(t, v);
+        if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>))
+        {
+            var list = (IList)Activator.CreateInstance(t);
+            foreach (var e in v.Split('|', StringSplitOptions.RemoveEmptyEntries)) list.Add(Value(t.GetGenericArguments()[0], e));
+            return list;
+        }
+        if (t.IsArray)
+        {
+            var e = v.Split('|', StringSplitOptions.RemoveEmptyEntries);
+            var arr = Array.CreateInstance(t.GetElementType(), e.Length);
+            for (int i = 0; i < e.Length; i++) arr.SetValue(Value(t.GetElementType(), e[i]), i);
+            return arr;
+        }
+        return Parse(t, v);
+    }
+
+    // Fill what the data left empty, as the prefab in the editor would hold it.
+    static void Link(GameObject root, GameObject g)
+    {
+        foreach (var c in Components(g).ToList())
+        {
+            if (!(c is MonoBehaviour) || c is UnityArmatureComponent) continue;
+            foreach (var fi in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            {
+                var t = fi.FieldType;
+                var v = fi.GetValue(c);
+                if (t == typeof(List<AudioClip>) && ((List<AudioClip>)v).Count == 0) ((List<AudioClip>)v).Add(Clip(root.name + "." + fi.Name));
+                if (v is UnityEngine.Object o && o != null) continue;
+                if (v != null && !(v is UnityEngine.Object)) continue;
+                object fill = null;
+                if (t == typeof(Data_单位主属性) && fi.Name == "Data_主属性") fill = root.GetComponent<Data_单位主属性>();
+                else if (t == typeof(Data_子弹主属性)) fill = root.GetComponent<Data_子弹主属性>();
+                else if (t == typeof(UnityArmatureComponent)) fill = root.GetComponentInChildren<UnityArmatureComponent>();
+                else if (t == typeof(BoxCollider2D)) fill = root.GetComponent<BoxCollider2D>();
+                else if (t == typeof(AudioClip)) fill = Clip(root.name + "." + fi.Name);
+                else if (t == typeof(Sprite)) fill = 空图;
+                else if (t == typeof(SpriteRenderer)) fill = Child(root, fi.Name).AddComponent<SpriteRenderer>();
+                else if (t == typeof(Transform)) fill = Child(root, fi.Name).transform;
+                else if (t == typeof(GameObject) && fi.Name != "gameObject") fill = All[空特效];
+                if (fill != null) fi.SetValue(c, fill);
+            }
+        }
+    }
+
+    // ---- levels ---------------------------------------------------------------------------------------------------
+
+    // A level line: name <TAB> 场景=battle scene (empty for endless stages) <TAB> Data_刷怪器 fields (waves, counts).
+    // It makes the wave config 刷怪器_<name> and the zombie preview 僵尸预览_<name> (one armature per zombie kind).
+    static void Level(Dictionary<string, string> f)
+    {
+        string name = f["name"];
+        Levels.Add(f);
+        var g = UnityHost.NewPrefab("刷怪器_" + name);
+        var 刷怪器 = g.AddComponent<Data_刷怪器>();
+        foreach (var kv in f.Where(kv => kv.Key != "name" && kv.Key != "kind" && kv.Key != "场景"))
+        {
+            var fi = typeof(Data_刷怪器).GetField(kv.Key) ?? throw new ArgumentException($"levels.tsv: no field {kv.Key}");
+            fi.SetValue(刷怪器, Value(fi.FieldType, kv.Value));
+        }
+        All[g.name] = g;
+        var preview = UnityHost.NewPrefab("僵尸预览_" + name);
+        preview.AddComponent<Data_僵尸预览>();
+        foreach (var z in f.Where(kv => kv.Key.Contains("敌人")).Select(kv => kv.Value.TrimStart('@')).Distinct())
+        {
+            var p = Child(preview, z);
+            Armature(p, All[z].GetComponent<Data_单位主属性>().标签);
+        }
+        All[preview.name] = preview;
+    }
+}

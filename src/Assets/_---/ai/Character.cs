@@ -1,0 +1,6 @@
+namespace Character
+{
+    public static class 角色目录
+    {
+    }
+}

@@ -1,0 +1,3 @@
+public static class 命名空间目录
+{
+}
