@@ -11,7 +11,7 @@
 //                true/false, enum names, x,y vectors, @prefab references, a|b|c lists
 // Every field the data leaves empty is filled as the inspector would hold it: the unit's own Data_单位主属性,
 // Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child for a renderer
-// or Transform; the blank effect prefab for any other GameObject.
+// or Transform (a picture: a blank SpriteRenderer); the blank effect prefab for any other GameObject.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -249,7 +249,7 @@ public static class Prefabs
                 else if (t == typeof(AudioClip)) fill = Clip(root.name + "." + fi.Name);
                 else if (t == typeof(Sprite)) fill = 空图;
                 else if (t == typeof(SpriteRenderer)) fill = Child(root, fi.Name).AddComponent<SpriteRenderer>();
-                else if (t == typeof(Transform)) fill = Child(root, fi.Name).transform;
+                else if (t == typeof(Transform)) fill = Child(root, fi.Name).AddComponent<SpriteRenderer>().transform;
                 else if (t == typeof(GameObject) && fi.Name != "gameObject") fill = All[空特效];
                 if (fill != null) fi.SetValue(c, fill);
             }

@@ -201,6 +201,7 @@ public static class Scenes
             {
                 var c = 卡(um.UI_卡牌框, "卡_" + (u == "Bt_铲子" ? "铲子" : 标签(u)), u);
                 c.模式_战斗框 = true;
+                c.阵营 = 1;
                 c.冷却_上限值 = c.冷却_当前值 = c.冷却_默认上限值 = 0;
             }
         }
@@ -399,6 +400,7 @@ public static class Scenes
         c.资源_单位 = Prefabs.All[unit];
         c.资源_图像 = c.资源_图像2 = Prefabs.空图;
         c.资源_信息文字 = unit;
+        c.绿卡 = true;
         if (Prefabs.Cards.TryGetValue(unit, out var values))
             foreach (var kv in values) Prefabs.Set(g, kv.Key, kv.Value);
         return c;

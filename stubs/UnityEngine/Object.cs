@@ -12,7 +12,11 @@ namespace UnityEngine
         [SerializeField] string m_Name = "";
         internal bool m_Destroyed;
 
-        public string name { get => m_Name; set => m_Name = value; }
+        public string name
+        {
+            get => this is Component c && c.m_GameObject != null ? c.m_GameObject.name : m_Name;
+            set { if (this is Component c && c.m_GameObject != null) c.m_GameObject.name = value; else m_Name = value; }
+        }
 
         static bool IsNull(Object o) => (object)o == null || o.m_Destroyed;
 

@@ -302,10 +302,13 @@ namespace UnityEngine
 
         // ---- log ----------------------------------------------------------------------------------------------------
 
+        static readonly HashSet<string> logged = new HashSet<string>();
+
+        // each distinct error line is printed once, as the engine's console collapses repeats; all are kept in Errors
         internal static void Error(string line)
         {
             Errors.Add(line);
-            Log.WriteLine(line);
+            if (logged.Add(line)) Log.WriteLine(line);
         }
 
         static void Exception(Exception e)
