@@ -10,8 +10,9 @@
 //   F=V          a field of the first component that has it (Class.F=V to name the component); values: numbers,
 //                true/false, enum names, x,y vectors, @prefab references, a|b|c lists
 // Every field the data leaves empty is filled as the inspector would hold it: the unit's own Data_单位主属性,
-// Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child for a renderer
-// or Transform (a picture: a blank SpriteRenderer); the blank effect prefab for any other GameObject.
+// Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child holding any other
+// engine component (a Transform is a picture: a blank SpriteRenderer); the blank effect prefab for a GameObject.
+//   anim=C:T:F   a child with script C and an Animator whose clip calls method F at T seconds (the shovel's sprite)
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -154,6 +155,14 @@ public static class Prefabs
         foreach (var kv in f)
         {
             if (kv.Key is "name" or "kind" or "ai" or "arm" or "click" or "noarm" || kv.Key.StartsWith("卡.")) continue;
+            if (kv.Key == "anim")
+            {
+                var e = kv.Value.Split(':');
+                var child = Child(g, "动画");
+                child.AddComponent(TypeOf(e[0]));
+                UnityHost.AnimationEvent(child, float.Parse(e[1], CultureInfo.InvariantCulture), e[2]);
+                continue;
+            }
             Set(g, kv.Key, kv.Value);
         }
     }
@@ -248,9 +257,14 @@ public static class Prefabs
                 else if (t == typeof(BoxCollider2D)) fill = root.GetComponent<BoxCollider2D>();
                 else if (t == typeof(AudioClip)) fill = Clip(root.name + "." + fi.Name);
                 else if (t == typeof(Sprite)) fill = 空图;
-                else if (t == typeof(SpriteRenderer)) fill = Child(root, fi.Name).AddComponent<SpriteRenderer>();
-                else if (t == typeof(Transform)) fill = Child(root, fi.Name).AddComponent<SpriteRenderer>().transform;
                 else if (t == typeof(GameObject) && fi.Name != "gameObject") fill = All[空特效];
+                else if (typeof(Component).IsAssignableFrom(t) && t.Assembly == typeof(Component).Assembly)
+                {
+                    // a picture, text, canvas or sound of its own: a child holding that component
+                    var child = Child(root, fi.Name);
+                    fill = t == typeof(Transform) ? child.AddComponent<SpriteRenderer>().transform : child.AddComponent(t);
+                    if (fill is AudioSource a) a.clip = Clip(root.name + "." + fi.Name);
+                }
                 if (fill != null) fi.SetValue(c, fill);
             }
         }

@@ -150,6 +150,23 @@ namespace UnityEngine
         public Color color { get => m_Color; set => m_Color = value; }
     }
 
+    // Unity's Animator, as far as the game uses it: one clip played once, whose animation events call a method by name
+    // on every script of its object (the shovel's sprite animation ends by calling 动画结束).
+    public class Animator : Behaviour
+    {
+        [SerializeField] internal List<float> m_EventTimes = new List<float>();
+        [SerializeField] internal List<string> m_EventFunctions = new List<string>();
+        float m_Time;
+
+        internal void Tick()
+        {
+            float before = m_Time;
+            m_Time += Time.deltaTime;
+            for (int i = 0; i < m_EventTimes.Count; i++)
+                if (m_EventTimes[i] > before && m_EventTimes[i] <= m_Time) gameObject.SendMessage(m_EventFunctions[i]);
+        }
+    }
+
     public class Canvas : Behaviour
     {
         [SerializeField] int m_SortingOrder;

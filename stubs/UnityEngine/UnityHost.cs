@@ -68,6 +68,14 @@ namespace UnityEngine
             return true;
         }
 
+        /// <summary>An animation event on the object's Animator clip: at that time it calls the method on the object's scripts.</summary>
+        public static void AnimationEvent(GameObject g, float time, string function)
+        {
+            var a = g.GetComponent<Animator>() ?? g.AddComponent<Animator>();
+            a.m_EventTimes.Add(time);
+            a.m_EventFunctions.Add(function);
+        }
+
         // ---- scenes -------------------------------------------------------------------------------------------------
 
         /// <summary>Unloads the current scene and builds the named one at once (Unity's first scene, or a test's start).</summary>
@@ -140,6 +148,8 @@ namespace UnityEngine
             Physics2D.Step();
             RunStarts();
             Each("Update");
+            foreach (var a in SceneObjects().Where(g => g.activeInHierarchy).SelectMany(g => g.GetComponents<Animator>()).ToList())
+                if (a.isActiveAndEnabled) a.Tick();
             RunInvokes();
             Each("LateUpdate");
             ProcessDestroys();
