@@ -399,7 +399,7 @@ public static class Scenes
         if (unit == null) return c;
         c.资源_单位 = Prefabs.All[unit];
         c.资源_图像 = c.资源_图像2 = Prefabs.空图;
-        c.资源_信息文字 = unit;
+        c.资源_信息文字 = Prefabs.All[unit].GetComponent<Data_单位主属性>()?.标签 ?? unit;
         c.绿卡 = true;
         if (Prefabs.Cards.TryGetValue(unit, out var values))
             foreach (var kv in values) Prefabs.Set(g, kv.Key, kv.Value);

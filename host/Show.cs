@@ -9,6 +9,8 @@ using UnityEngine.UI;
 
 public static class Show
 {
+    static readonly string[] Panels = { "选卡框", "选卡框2", "暂停菜单", "游戏失败", "胜利", "无尽胜利", "无尽失败", "植物胜利", "僵尸胜利", "分数框", "提示框", "进度条" };
+
     static string N(float v) => v.ToString("0.##", CultureInfo.InvariantCulture);
 
     public static string Screen()
@@ -62,8 +64,7 @@ public static class Show
             o.AppendLine("subtitle " + s.图像.name);
         foreach (var t in all.Select(g => g.GetComponent<Text>()).Where(t => t != null && t.text != "" && t.gameObject.name != "UI_价格"))
             o.AppendLine($"text {t.gameObject.name}: {t.text}");
-        var panels = all.Where(g => g.transform.parent != null && g.transform.parent.name == "Canvas" && g.GetComponents<Component>().Length == 1 && g.transform.childCount > 0);
-        o.AppendLine("panels " + string.Join(" ", panels.Select(g => g.name)));
+        o.AppendLine("panels " + string.Join(" ", all.Where(g => Panels.Contains(g.name)).Select(g => g.name)));
         var buttons = all.Select(g => g.GetComponent<Button>())
             .Where(b => b != null && b.GetComponent<Data_卡槽>() == null && b.GetComponent<Data_地图格子>() == null).ToList();
         if (buttons.Count > 0)
