@@ -81,7 +81,8 @@ namespace UnityEngine
         public Transform transform => (Transform)m_Components[0];
         public GameObject gameObject => this;
         public string tag { get => m_Tag; set => m_Tag = value; }
-        public int layer { get => m_Layer; set => m_Layer = value; }
+        // setting the layer makes the physics take the object's colliders anew: triggers it overlaps send Enter again
+        public int layer { get => m_Layer; set { m_Layer = value; Physics2D.Forget(this); } }
         public bool activeSelf => m_Active;
         public bool activeInHierarchy => m_Active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
         [Obsolete] public bool active { get => activeInHierarchy; set => SetActive(value); }

@@ -65,6 +65,8 @@ namespace UnityEngine
 
         internal static void Reset() => touching.Clear();
 
+        internal static void Forget(GameObject g) => touching.RemoveWhere(p => p.Item1.gameObject == g || p.Item2.gameObject == g);
+
         // after FixedUpdate: compare the overlapping pairs with the last step's, send Enter for new ones and Exit for ended ones
         internal static void Step()
         {
