@@ -1060,7 +1060,7 @@ public class Data_单位主属性 : MonoBehaviour
 
         if (替受伤害_判定点 != null)
         {
-            输出.输出_状态(替受伤害.gameObject, 定义_名称, 定义_时间);
+            输出.输出_状态(替受伤害_判定点.gameObject, 定义_名称, 定义_时间);
         }
 
         if (!特性_非实体单位 || 定义_名称 == "受伤")
