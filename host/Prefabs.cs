@@ -290,8 +290,7 @@ public static class Prefabs
         preview.AddComponent<Data_僵尸预览>();
         foreach (var z in f.Where(kv => kv.Key.Contains("敌人")).Select(kv => kv.Value.TrimStart('@')).Distinct())
         {
-            var p = Child(preview, z);
-            Armature(p, All[z].GetComponent<Data_单位主属性>().标签);
+            Child(preview, z).AddComponent<UnityArmatureComponent>().armatureName = All[z].GetComponent<Data_单位主属性>().标签;
         }
         All[preview.name] = preview;
     }

@@ -301,7 +301,8 @@ public static class Scenes
         sp.图像_字幕_植物 = new Sprite { name = "植物" };
         sp.图像_字幕_一大波僵尸正在接近 = new Sprite { name = "一大波僵尸正在接近" };
         sp.图像_字幕_最后一波 = new Sprite { name = "最后一波" };
-        foreach (var l in new[] { sp.音效_开始进攻, sp.音效_一大波, sp.音效_准备放置植物 }) l.Add(Prefabs.Clip("刷怪器"));
+        foreach (var f in typeof(Data_刷怪器).GetFields().Where(f => f.FieldType == typeof(List<AudioClip>)))
+            ((List<AudioClip>)f.GetValue(sp)).Add(Prefabs.Clip(f.Name));
 
         // the lawn: tiles, row triggers, water, mowers, the fail line and the borders
         var 草坪 = Obj("草坪");

@@ -1,0 +1,90 @@
+// The battle jobs (flow.md J3-J15, J21-J25), each played from the main menu as a person plays: a level button, five
+// picker cards (the shovel is fixed), 开始战斗, then deck cards and tiles; what `show` prints and the scene holds.
+using System.Collections.Generic;
+using System.Linq;
+using DragonBones;
+using UnityEngine;
+using Xunit;
+
+public class 战斗流程Tests
+{
+    static Mannger_UI管理器 UM => Mannger_UI管理器.GetMannger;
+
+    static List<Data_单位主属性> 单位(string 标签) =>
+        Object.FindObjectsOfType<Data_单位主属性>().Where(d => d.标签 == 标签).ToList();
+
+    // from the main menu: the level, its cards, the start, and the 1.75 s until the deck becomes the battle bar
+    static void 开局(string 关卡, params string[] 卡)
+    {
+        Play.Start();
+        Play.Type("click " + 关卡, "wait 0.1");
+        Play.Type(卡.Select(k => "click 选卡_" + k).Append("click 开始战斗").Append("wait 2").ToArray());
+    }
+
+    [Fact]
+    public void 战斗准备_建六个卡槽显示关卡名与僵尸预览并复制波次配置()
+    {
+        Play.Start();
+        var s = Play.Type("click 前院白天1", "wait 0.1", "show");
+        Assert.Contains("speed 0  sun 50  level 前院白天1  wave 0/3", s);
+        Assert.Contains("card 卡槽(Clone)#1 [deck] Bt_铲子", s);
+        Assert.Contains("card 卡槽(Clone)#6 [deck] -", s);
+        Assert.Contains("text 关卡名称: 前院白天1", s);
+        Assert.Equal(6, UM.UI_卡牌框集.Count);
+        var 预览 = UM.UI_僵尸预览.GetChild(0);
+        Assert.Equal(new[] { "普通僵尸", "普通小鬼" },
+            Enumerable.Range(0, 预览.childCount).Select(i => 预览.GetChild(i).GetComponent<UnityArmatureComponent>().armature.name));
+        var sp = UM.UI_刷怪器;
+        Assert.Equal(3, sp.最大波数);
+        Assert.Equal(new[] { 1, 2, 4 }, sp.数量1);
+        Assert.Equal(new[] { 0, 1, 2 }, sp.数量2);
+        Assert.Equal("Obj_普通小鬼", sp.敌人2.name);
+        Assert.Equal(new[] { false, false, true }, sp.一大波攻势);
+        Assert.Equal(20, sp.初始出兵时间);
+    }
+
+    [Fact]
+    public void 选卡_选卡进第一个空槽再点收回开始按钮仅在满槽时可按铲子固定()
+    {
+        Play.Start();
+        Play.Type("click 前院白天1", "wait 0.1", "click 选卡_豌豆射手", "click 选卡_向日葵");
+        var s = Play.Type("show");
+        Assert.Contains("card 卡槽(Clone)#2 [deck] 豌豆射手 price 100", s);
+        Assert.Contains("card 卡槽(Clone)#3 [deck] 向日葵 price 50", s);
+        Assert.Contains("card 选卡_豌豆射手 [picker] 豌豆射手 price 100 cooldown 7.5/7.5 selected", s);
+        s = Play.Type("click 选卡_豌豆射手", "click 卡槽(Clone)#3", "click 卡槽(Clone)#1", "show");
+        Assert.Contains("card 卡槽(Clone)#1 [deck] Bt_铲子", s);
+        Assert.Contains("card 卡槽(Clone)#2 [deck] -", s);
+        Assert.Contains("card 卡槽(Clone)#3 [deck] -", s);
+        Assert.DoesNotContain("向日葵 price 50 cooldown 7.5/7.5 selected", s);
+        Assert.Contains("开始战斗(off)", s);
+        Assert.Equal("开始战斗 is not interactable", Play.Type("click 开始战斗"));
+        s = Play.Type("click 选卡_大喷菇", "click 选卡_蛇草", "click 选卡_急救萝卜", "click 选卡_阳光菇", "click 选卡_豌豆射手", "show");
+        Assert.Contains("card 卡槽(Clone)#6 [deck] 豌豆射手", s);
+        Assert.Matches("(?m)^buttons .*开始战斗$", s);
+        s = Play.Type("click 选卡_向日葵", "show");
+        Assert.DoesNotContain("[deck] 向日葵", s);
+    }
+
+    [Fact]
+    public void 开始战斗_字幕依次出现延时后速度为一卡槽变为战斗栏()
+    {
+        Play.Start();
+        Play.Type("click 前院白天1", "wait 0.1", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_大喷菇",
+            "click 选卡_蛇草", "click 选卡_急救萝卜", "show");
+        var s = Play.Type("click 开始战斗", "show");
+        Assert.Contains("subtitle 准备", s);
+        Assert.Contains("speed 0 ", s);
+        Assert.Contains("sounds 音效_准备放置植物", s);
+        Assert.Contains("panels \n", s + "\n");
+        Assert.Contains("[deck] 豌豆射手", s);
+        Assert.Contains("subtitle 安放", Play.Type("wait 0.5", "show"));
+        s = Play.Type("wait 0.5", "show");
+        Assert.Contains("subtitle 植物", s);
+        Assert.Contains("speed 0 ", s);
+        s = Play.Type("wait 0.8", "show");
+        Assert.Contains("speed 1 ", s);
+        Assert.Contains("card 卡槽(Clone)#2 [bar] 豌豆射手 price 100 cooldown 7.5/7.5", s);
+        Assert.True(UM.开始战斗);
+    }
+}
