@@ -13,12 +13,13 @@ public class 战斗流程Tests
     static List<Data_单位主属性> 单位(string 标签) =>
         Object.FindObjectsOfType<Data_单位主属性>().Where(d => d.标签 == 标签).ToList();
 
-    // from the main menu: the level, its cards, the start, and the 1.75 s until the deck becomes the battle bar
+    // from the main menu: the level, its cards, the start, and the 1.75 s until the deck becomes the battle bar (the
+    // sounds so far shown)
     static void 开局(string 关卡, params string[] 卡)
     {
         Play.Start();
         Play.Type("click " + 关卡, "wait 0.1");
-        Play.Type(卡.Select(k => "click 选卡_" + k).Append("click 开始战斗").Append("wait 2").ToArray());
+        Play.Type(卡.Select(k => "click 选卡_" + k).Append("click 开始战斗").Append("wait 2").Append("show").ToArray());
     }
 
     [Fact]
@@ -86,5 +87,34 @@ public class 战斗流程Tests
         Assert.Contains("speed 1 ", s);
         Assert.Contains("card 卡槽(Clone)#2 [bar] 豌豆射手 price 100 cooldown 7.5/7.5", s);
         Assert.True(UM.开始战斗);
+    }
+
+    [Fact]
+    public void 选战斗卡_冷却中或阳光不足时报错立即触发卡当场作用于己方()
+    {
+        开局("前院白天1", "豌豆射手", "向日葵", "阳光菇", "贪食茄贡品", "急救萝卜");
+        var s = Play.Type("click 卡槽(Clone)#2", "show");
+        Assert.Contains("sounds 音效_错误", s);
+        Assert.Null(UM.全局_当前选择卡槽);
+        s = Play.Type("click 卡槽(Clone)#4", "click 格子_3_2", "click 卡槽(Clone)#4", "show");
+        Assert.Contains("sun 25 ", s);
+        Assert.Contains("sounds 音效_种植植物 音效_错误", s);
+        Assert.Null(UM.全局_当前选择卡槽);
+        s = Play.Type("click 卡槽(Clone)#5", "show");
+        Assert.Contains("[bar] 贪食茄贡品 price 25 cooldown 5/5 selected", s);
+        Assert.Equal("贪食茄贡品", UM.全局_当前选择卡槽.资源_单位.GetComponent<Data_单位主属性>().标签);
+
+        // PVP: the zombie side's instant card acts on its own units at once, paid in brains
+        Play.Start();
+        Play.Type("click PVP", "wait 0.1", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_阳光菇", "click 选卡_贪食茄贡品",
+            "click 选卡_急救萝卜", "click 选卡_普通僵尸", "click 选卡_Z科技兴奋剂", "click 选卡_热狗小鬼", "click 选卡_撑杆僵尸",
+            "click 选卡_忍者僵尸", "click 选卡_气球僵尸", "click 准备1", "click 准备2", "wait 0.1",
+            "click 卡槽(Clone)#2", "click 格子_3_2", "click 卡槽(Clone)#7", "click 格子_3_8");
+        s = Play.Type("click 卡槽(Clone)#8", "show");
+        Assert.Contains("brains 0 ", s);
+        Assert.Contains("[bar] Z科技兴奋剂 price 50 cooldown 0.02/20", s);
+        Assert.Null(UM.全局_当前选择卡槽2);
+        Assert.InRange(单位("普通僵尸").Single().状态_Z科技兴奋剂, 7.9f, 8);
+        Assert.Equal(0, 单位("豌豆射手").Single().状态_Z科技兴奋剂);
     }
 }
