@@ -8,7 +8,8 @@
 //   click=1      a "点击碰撞" child collider the player can click
 //   卡.F=V       a field of the unit's card (Data_卡槽) in the card picker
 //   F=V          a field of the first component that has it (Class.F=V to name the component); values: numbers,
-//                true/false, enum names, x,y vectors, @prefab references, a|b|c lists
+//                true/false, enum names, x,y vectors, @prefab references, a|b|c lists, +Type (a child of its own
+//                holding that engine component, e.g. +UI.Text for a text the code writes to)
 // Every field the data leaves empty is filled as the inspector would hold it: the unit's own Data_单位主属性,
 // Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child holding any other
 // engine component (a Transform is a picture: a blank SpriteRenderer); the blank effect prefab for a GameObject.
@@ -177,10 +178,16 @@ public static class Prefabs
             if (cls != null && c.GetType().Name != cls) continue;
             var fi = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (fi == null) continue;
-            fi.SetValue(c, Value(fi.FieldType, value));
+            fi.SetValue(c, value.StartsWith("+") ? Part(g, field, fi.FieldType, value.Substring(1)) : Value(fi.FieldType, value));
             return;
         }
         throw new ArgumentException($"{g.name}: no field {key}");
+    }
+
+    static object Part(GameObject g, string name, Type t, string type)
+    {
+        var part = Child(g, name).AddComponent(TypeOf(type));
+        return t == typeof(Transform) ? part.transform : part;
     }
 
     static IEnumerable<Component> Components(GameObject g) =>
