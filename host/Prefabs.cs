@@ -3,7 +3,7 @@
 // A prefab line:  name <TAB> kind <TAB> field=value <TAB> field=value ...
 //   kind: unit (Data_单位主属性 + its AI classes), bullet (Data_子弹主属性 + BAI class), effect (a TX class), debris,
 //         sun, object (plain components).
-//   ai=A,B       the behaviour classes added to the prefab
+//   ai=A,B       the behaviour classes (or engine/DragonBones components) added to the prefab
 //   arm=NAME     the armature name (default: 标签 for units, else the prefab name); noarm=1 for none
 //   click=1      a "点击碰撞" child collider the player can click
 //   卡.F=V       a field of the unit's card (Data_卡槽) in the card picker
@@ -146,6 +146,7 @@ public static class Prefabs
 
     static Type TypeOf(string name) =>
         typeof(Data_单位主属性).Assembly.GetType(name) ?? typeof(Component).Assembly.GetType("UnityEngine." + name) ??
+        typeof(UnityArmatureComponent).Assembly.GetType("DragonBones." + name) ??
         throw new ArgumentException("prefabs.tsv: no class " + name);
 
     // ---- fields ---------------------------------------------------------------------------------------------------
