@@ -2,7 +2,7 @@
 // data files in Assets/ (prefabs.tsv, levels.tsv) and registered with the stand-in engine's Resources.
 // A prefab line:  name <TAB> kind <TAB> field=value <TAB> field=value ...
 //   kind: unit (Data_单位主属性 + its AI classes), bullet (Data_子弹主属性 + BAI class), effect (a TX class), debris,
-//         sun, object (plain components).
+//         sun, object (plain components), clip (a blank sound the code loads by name).
 //   ai=A,B       the behaviour classes (or engine/DragonBones components) added to the prefab
 //   arm=NAME     the armature name (default: 标签 for units, else the prefab name); noarm=1 for none
 //   click=1      a "点击碰撞" child collider the player can click
@@ -46,7 +46,8 @@ public static class Prefabs
         var lines = Read("prefabs.tsv");
         var made = new List<(GameObject, Dictionary<string, string>)>();
         All[空特效] = Effect(空特效, typeof(TX_动画特效));
-        foreach (var f in lines) made.Add((Build(f), f));
+        foreach (var f in lines.Where(f => f["kind"] == "clip")) UnityHost.RegisterAsset(f["name"], Clip(f["name"]));
+        foreach (var f in lines.Where(f => f["kind"] != "clip")) made.Add((Build(f), f));
         foreach (var (g, f) in made) Fill(g, f);
         foreach (var (g, f) in made) Link(g, g);
         Link(All[空特效], All[空特效]);
