@@ -2,13 +2,14 @@
 // data files in Assets/ (prefabs.tsv, levels.tsv) and registered with the stand-in engine's Resources.
 // A prefab line:  name <TAB> kind <TAB> field=value <TAB> field=value ...
 //   kind: unit (Data_单位主属性 + its AI classes), bullet (Data_子弹主属性 + BAI class), effect (a TX class), debris,
-//         sun, object (plain components).
-//   ai=A,B       the behaviour classes added to the prefab
+//         sun, object (plain components), clip (a blank sound the code loads by name).
+//   ai=A,B       the behaviour classes (or engine/DragonBones components) added to the prefab
 //   arm=NAME     the armature name (default: 标签 for units, else the prefab name); noarm=1 for none
 //   click=1      a "点击碰撞" child collider the player can click
 //   卡.F=V       a field of the unit's card (Data_卡槽) in the card picker
 //   F=V          a field of the first component that has it (Class.F=V to name the component); values: numbers,
-//                true/false, enum names, x,y vectors, @prefab references, a|b|c lists
+//                true/false, enum names, x,y vectors, @prefab references, a|b|c lists, +Type (a child of its own
+//                holding that engine component, e.g. +UI.Text for a text the code writes to)
 // Every field the data leaves empty is filled as the inspector would hold it: the unit's own Data_单位主属性,
 // Data_子弹主属性, armature and collider; a blank clip in every sound list; a blank sprite; a child holding any other
 // engine component (a Transform is a picture: a blank SpriteRenderer); the blank effect prefab for a GameObject.
@@ -45,7 +46,8 @@ public static class Prefabs
         var lines = Read("prefabs.tsv");
         var made = new List<(GameObject, Dictionary<string, string>)>();
         All[空特效] = Effect(空特效, typeof(TX_动画特效));
-        foreach (var f in lines) made.Add((Build(f), f));
+        foreach (var f in lines.Where(f => f["kind"] == "clip")) UnityHost.RegisterAsset(f["name"], Clip(f["name"]));
+        foreach (var f in lines.Where(f => f["kind"] != "clip")) made.Add((Build(f), f));
         foreach (var (g, f) in made) Fill(g, f);
         foreach (var (g, f) in made) Link(g, g);
         Link(All[空特效], All[空特效]);
@@ -146,6 +148,7 @@ public static class Prefabs
 
     static Type TypeOf(string name) =>
         typeof(Data_单位主属性).Assembly.GetType(name) ?? typeof(Component).Assembly.GetType("UnityEngine." + name) ??
+        typeof(UnityArmatureComponent).Assembly.GetType("DragonBones." + name) ??
         throw new ArgumentException("prefabs.tsv: no class " + name);
 
     // ---- fields ---------------------------------------------------------------------------------------------------
@@ -177,10 +180,16 @@ public static class Prefabs
             if (cls != null && c.GetType().Name != cls) continue;
             var fi = c.GetType().GetField(field, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
             if (fi == null) continue;
-            fi.SetValue(c, Value(fi.FieldType, value));
+            fi.SetValue(c, value.StartsWith("+") ? Part(g, field, fi.FieldType, value.Substring(1)) : Value(fi.FieldType, value));
             return;
         }
         throw new ArgumentException($"{g.name}: no field {key}");
+    }
+
+    static object Part(GameObject g, string name, Type t, string type)
+    {
+        var part = Child(g, name).AddComponent(TypeOf(type));
+        return t == typeof(Transform) ? part.transform : part;
     }
 
     static IEnumerable<Component> Components(GameObject g) =>
