@@ -117,4 +117,40 @@ public class 战斗流程Tests
         Assert.InRange(单位("普通僵尸").Single().状态_Z科技兴奋剂, 7.9f, 8);
         Assert.Equal(0, 单位("豌豆射手").Single().状态_Z科技兴奋剂);
     }
+
+    [Fact]
+    public void 种植_付阳光重置冷却落在格子上放置规则拒绝与允许()
+    {
+        开局("后院白天1", "睡莲", "大喷菇", "南瓜罩", "忧郁菇", "咖啡豆");
+        UM.资源_阳光 = 1000;
+        // refused: a land plant on water without a lily pad, an upgrade without its base, a coffee bean on nothing
+        Play.Type("click 卡槽(Clone)#3", "click 格子_3_2", "click 卡槽(Clone)#5", "click 格子_1_2", "click 卡槽(Clone)#6", "click 格子_1_2");
+        Assert.Empty(Object.FindObjectsOfType<Data_单位主属性>());
+        Assert.Equal(1000, UM.资源_阳光);
+        Assert.DoesNotContain("音效_错误", Play.Type("show"));
+        // allowed: lily pad on water, a mushroom on it, a pumpkin shell over it, a coffee bean on the sleeping mushroom
+        var s = Play.Type("click 卡槽(Clone)#2", "click 格子_3_2", "click 卡槽(Clone)#3", "click 格子_3_2", "click 卡槽(Clone)#4",
+            "click 格子_3_2", "click 卡槽(Clone)#6", "click 格子_3_2", "show");
+        Assert.Contains("sun 700 ", s);
+        Assert.Matches(@"\[bar\] 睡莲 price 25 cooldown 0\.1\d/7\.5", s);
+        Assert.Matches(@"\[bar\] 南瓜罩 price 125 cooldown 0\.0\d/30", s);
+        foreach (var 标签 in new[] { "睡莲", "大喷菇", "南瓜罩", "咖啡豆" })
+            Assert.Contains($"unit {标签} side 1 row 3 at -9,-0.5 ", s);
+        Assert.Contains("sounds 音效_种植植物_水中 音效_种植植物_水中 音效_种植植物_水中 音效_种植植物", s);
+        Assert.True(单位("大喷菇").Single().特性_可下水);
+        // once the cards have cooled: an occupied tile and a coffee bean on the awake mushroom are refused,
+        // the upgrade goes over its base (keeping its coffee)
+        Play.Type("click 加速", "wait 3.8", "show", "click 卡槽(Clone)#3", "click 格子_3_2");
+        Assert.Equal("Obj_大喷菇", UM.全局_当前选择卡槽.资源_单位.name);
+        Assert.Single(单位("大喷菇"));
+        Play.Type("click 卡槽(Clone)#6", "click 格子_3_2");
+        Assert.Equal("Obj_咖啡豆", UM.全局_当前选择卡槽.资源_单位.name);
+        Assert.Empty(单位("咖啡豆"));
+        Assert.DoesNotContain("音效_", Play.Type("show"));
+        s = Play.Type("click 卡槽(Clone)#5", "click 格子_3_2", "wait 0.1", "show");
+        Assert.Contains("sun 550 ", s);
+        Assert.Empty(单位("大喷菇"));
+        Assert.True(单位("忧郁菇").Single().特性_使用咖啡豆);
+        Assert.Equal(3, 单位("南瓜罩").Concat(单位("睡莲")).Concat(单位("忧郁菇")).Count());
+    }
 }
