@@ -153,4 +153,30 @@ public class 战斗流程Tests
         Assert.True(单位("忧郁菇").Single().特性_使用咖啡豆);
         Assert.Equal(3, 单位("南瓜罩").Concat(单位("睡莲")).Concat(单位("忧郁菇")).Count());
     }
+
+    static string[] 铲(float y) => new[] { "click 卡槽(Clone)#1", "mouse -9 " + y.ToString(System.Globalization.CultureInfo.InvariantCulture), "press", "wait 0.1" };
+
+    static string 格子3_2() => string.Join(" ", Object.FindObjectsOfType<Data_单位主属性>().Select(d => d.标签).OrderBy(t => t));
+
+    [Fact]
+    public void 铲子_上半格先铲普通植物下半格先铲外壳每次只铲一株()
+    {
+        开局("后院白天1", "睡莲", "豌豆射手", "南瓜罩", "大喷菇", "咖啡豆");
+        UM.资源_阳光 = 1000;
+        Play.Type("click 卡槽(Clone)#2", "click 格子_3_2", "click 卡槽(Clone)#3", "click 格子_3_2", "click 卡槽(Clone)#4", "click 格子_3_2");
+        Assert.Equal("南瓜罩 睡莲 豌豆射手", 格子3_2());
+        Play.Type(铲(0.5f));
+        Assert.Equal("南瓜罩 睡莲", 格子3_2());
+        Assert.Null(UM.全局_当前选择卡槽);
+        Play.Type("click 卡槽(Clone)#5", "click 格子_3_2");
+        Play.Type(铲(-0.5f));
+        Assert.Equal("大喷菇 睡莲", 格子3_2());
+        Play.Type(铲(-0.5f));
+        Assert.Equal("睡莲", 格子3_2());
+        var s = Play.Type(铲(0.5f).Append("wait 1").Append("show").ToArray());
+        Assert.Equal("", 格子3_2());
+        Assert.Contains("card 卡槽(Clone)#1 [bar] Bt_铲子", s);
+        Assert.Contains("音效_种植植物_水中 音效_铲子 音效_种植植物_水中 音效_铲子 音效_铲子 音效_铲子", s);
+        Assert.DoesNotContain(UnityHost.SceneObjects(), g => g.name.StartsWith("Bt_铲子"));
+    }
 }

@@ -127,6 +127,7 @@ public class Data_地图格子:MonoBehaviour
                                         }
                                         data2.铲除 = true;
                                         data2.生命值_当前值 = 0;
+                                        flag = true;
                                         break;
                                     }
                                 }
@@ -200,6 +201,7 @@ public class Data_地图格子:MonoBehaviour
                                         }
                                         data2.铲除 = true;
                                         data2.生命值_当前值 = 0;
+                                        flag = true;
                                         break;
                                     }
                                 }
