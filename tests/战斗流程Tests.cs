@@ -179,4 +179,30 @@ public class 战斗流程Tests
         Assert.Contains("音效_种植植物_水中 音效_铲子 音效_种植植物_水中 音效_铲子 音效_铲子 音效_铲子", s);
         Assert.DoesNotContain(UnityHost.SceneObjects(), g => g.name.StartsWith("Bt_铲子"));
     }
+
+    [Fact]
+    public void 阳光_天降每十五秒向日葵阳光落地自动拾取天降阳光鼠标经过拾取上限9975()
+    {
+        开局("前院白天1", "向日葵", "豌豆射手", "大喷菇", "蛇草", "急救萝卜");
+        var s = Play.Type("click 卡槽(Clone)#2", "click 格子_3_2", "mouse 0 -20", "click 加速", "wait 5", "show");
+        Assert.Contains("sun 25 ", s);
+        Assert.Contains("text 阳光: 25", s);
+        Assert.Contains("Obj_向日葵.音效_攻击 Obj_阳光.音效_拾取", s);
+        Assert.DoesNotContain("sun on field", Play.Type("wait 2", "show"));
+        Play.Type("wait 0.6");
+        var 天降 = Object.FindObjectsOfType<Data_阳光>().Single();
+        Assert.True(天降.从天而降);
+        float y = 天降.transform.position.y;
+        Assert.InRange(y, 13, 14);
+        Play.Type("wait 0.5");
+        Assert.True(天降.transform.position.y < y);
+        UM.资源_阳光 = 9960;
+        var p = 天降.transform.position;
+        s = Play.Type(System.FormattableString.Invariant($"mouse {p.x} {p.y}"), "wait 0.1", "show");
+        Assert.Contains("sun 9975 ", s);
+        Assert.Contains("text 阳光: 9975", s);
+        Assert.Contains("Obj_阳光.音效_拾取", s);
+        Play.Type("wait 1");
+        Assert.True(天降 == null);
+    }
 }
