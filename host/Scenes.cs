@@ -203,6 +203,7 @@ public static class Scenes
                 c.模式_战斗框 = true;
                 c.阵营 = 1;
                 c.冷却_上限值 = c.冷却_当前值 = c.冷却_默认上限值 = 0;
+                c.无法使用 = false;   // every card is free to use there (霸王蕉 too: its two-only rule skips the sandbox)
             }
         }
         else

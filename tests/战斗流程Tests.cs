@@ -205,4 +205,44 @@ public class 战斗流程Tests
         Play.Type("wait 1");
         Assert.True(天降 == null);
     }
+
+    // the mouse onto the unit's clickable collider, then the left button
+    static string 点(Data_单位主属性 d)
+    {
+        var p = d.transform.position;
+        return Play.Type(System.FormattableString.Invariant($"mouse {p.x} {p.y + 0.75f}"), "press");
+    }
+
+    [Fact]
+    public void 点击特殊植物_角龙防御霸王蕉停走美须藤施法榛子炮开火再点切回()
+    {
+        Play.Start();
+        Play.Type("click 沙盒", "wait 0.1");
+        foreach (var (卡, 格) in new[] { ("胡萝卜角龙", "1_2"), ("霸王蕉", "2_2"), ("美须藤", "3_2"), ("宇宙榛子炮", "4_2"), ("宇宙豆", "4_2") })
+            Play.Type("click 卡_" + 卡, "click 格子_" + 格, "click 卡_" + 卡);
+        Play.Type("wait 1", "show");
+        Data_单位主属性 角龙 = 单位("胡萝卜角龙").Single(), 霸王蕉 = 单位("霸王蕉").Single(), 美须藤 = 单位("美须藤").Single(),
+            榛子炮 = 单位("宇宙榛子炮").Single();
+        Assert.Equal("walk", 霸王蕉.状态机_状态);
+        Assert.Equal(3, 榛子炮.宇宙能量_当前值);
+        foreach (var d in new[] { 角龙, 霸王蕉, 美须藤, 榛子炮 }) 点(d);
+        var s = Play.Type("show");
+        Assert.Equal("df", 角龙.状态机_状态);
+        Assert.True(角龙.特性_免疫碾压秒杀);
+        Assert.Contains("Obj_胡萝卜角龙.音效_状态切换", s);
+        Assert.True(霸王蕉.状态_无法移动);
+        Assert.Equal("spell", 美须藤.状态机_状态);
+        Assert.Equal("attack", 榛子炮.状态机_状态);
+        float x = 霸王蕉.transform.position.x;
+        Play.Type("wait 2");
+        Assert.Equal(x, 霸王蕉.transform.position.x);
+        Assert.Equal(0, 榛子炮.宇宙能量_当前值);
+        foreach (var d in new[] { 角龙, 霸王蕉, 美须藤 }) 点(d);
+        Play.Type("wait 0.5");
+        Assert.Equal("stand", 角龙.状态机_状态);
+        Assert.False(角龙.特性_免疫碾压秒杀);
+        Assert.Equal("stand", 美须藤.状态机_状态);
+        Assert.True(霸王蕉.transform.position.x > x);
+        Assert.Empty(UnityHost.Errors);
+    }
 }
