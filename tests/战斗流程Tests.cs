@@ -245,4 +245,59 @@ public class 战斗流程Tests
         Assert.True(霸王蕉.transform.position.x > x);
         Assert.Empty(UnityHost.Errors);
     }
+
+    // runs frames until the condition holds (at most the given seconds), keeping what was shown meanwhile
+    static string 等(System.Func<bool> 条件, float 最多)
+    {
+        var o = new System.Text.StringBuilder();
+        for (float t = 0; !条件() && t < 最多; t += 0.1f) o.AppendLine(Play.Type("wait 0.1", "show"));
+        Assert.True(条件());
+        return o.ToString();
+    }
+
+    static List<Data_单位主属性> 僵尸() => Object.FindObjectsOfType<Data_单位主属性>().Where(d => d.判断_阵营 == 2).ToList();
+
+    // the wave's zombies are finished off (as the plants would), once all of it has come
+    static void 消灭(Data_刷怪器 sp)
+    {
+        等(() => !sp.出兵状态, 3);
+        foreach (var z in 僵尸()) z.生命值_当前值 = 0;
+    }
+
+    [Fact]
+    public void 波次_出怪点逐波出僵尸一大波与最后一波字幕进度条前进消灭最后一波后胜利()
+    {
+        开局("后院白天1", "睡莲", "豌豆射手", "南瓜罩", "大喷菇", "咖啡豆");
+        var sp = UM.UI_刷怪器;
+        Assert.Single(Enumerable.Range(0, sp.UI_进度条框.childCount), i => sp.UI_进度条框.GetChild(i).name.StartsWith("Ui_旗帜"));
+        var s = Play.Type("click 加速") + 等(() => sp.波数 == 1, 3.5f);
+        Assert.Contains("panels 进度条", s);
+        Assert.Contains("音效_开始进攻", s);
+        等(() => !sp.出兵状态, 3);
+        var 第一波 = 僵尸();
+        Assert.Equal(4, 第一波.Count);   // six 普通僵尸, one a spawn point (row); the two in the pool rows drowned
+        Assert.All(第一波, z => Assert.InRange(z.transform.position.x, 14, 17));
+        Assert.All(第一波, z => Assert.Equal(-1, z.判断_前进方向));
+        Assert.Equal(new[] { 1, 2, 5, 6 }, 第一波.Select(z => z.判断_行).OrderBy(r => r));
+        Assert.All(第一波, z => Assert.Equal(z.transform.position.y, 6 - 3 * (z.判断_行 - 1) - 0.8f, 3));
+        float 进度 = sp.进度条_进度.fillAmount;
+        Assert.True(进度 > 0);
+        消灭(sp);
+        等(() => sp.波数 == 2, 2);
+        消灭(sp);
+        等(() => sp.波数 == 3, 2);
+        Play.Type("click 加速");
+        消灭(sp);
+        s = 等(() => sp.波数 == 4, 3);
+        Assert.Contains("subtitle 一大波僵尸正在接近", s);
+        Assert.Contains("Ui_字幕.音效_警告音", s);
+        Assert.Contains("音效_一大波", s);
+        Assert.True(sp.进度条_进度.fillAmount > 进度);
+        消灭(sp);
+        s = 等(() => UM.游戏结束, 3);
+        Assert.Contains("panels 进度条 胜利", s + Play.Type("show"));
+        Assert.Contains("音效_游戏胜利", s);
+        Assert.Equal(0, Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
+        Assert.Contains("subtitle 最后一波", 等(() => Object.FindObjectsOfType<Data_字幕>().Any(z => z.图像.name == "最后一波"), 3) + Play.Type("show"));
+    }
 }
