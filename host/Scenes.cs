@@ -342,7 +342,7 @@ public static class Scenes
             }
             if (!pvp)
             {
-                var m = Obj("割草机" + r, 草坪.transform, 列X(1) - 3.5f, 行Y(r) - 0.5f);
+                var m = Obj("割草机" + r, null, 列X(1) - 3.5f, 行Y(r) - 0.5f);   // a body of its own: the lawn's borders see it
                 var 割草机 = m.AddComponent<Wj_割草机>();
                 触发器(m, 1.5f, 1, 0).offset = new Vector2(0, 0.5f);
                 割草机.Data_Arm = Prefabs.Armature(m, "割草机");

@@ -300,4 +300,38 @@ public class 战斗流程Tests
         Assert.Equal(0, Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
         Assert.Contains("subtitle 最后一波", 等(() => Object.FindObjectsOfType<Data_字幕>().Any(z => z.图像.name == "最后一波"), 3) + Play.Type("show"));
     }
+
+    [Fact]
+    public void 割草机与底线_割草机碾过僵尸出界消失僵尸到底线失败不会游泳的落水淹死掉落物落地淡出()
+    {
+        // sandbox: a fast zombie sets off row 3's mower, which finishes a second zombie on its way and leaves the map
+        Play.Start();
+        Play.Type("click 沙盒", "wait 0.1", "set 阵营 1", "set 方向 1", "click 卡_普通僵尸", "set 移动速度 3", "click 格子_3_1",
+            "set 移动速度 0.5", "click 格子_3_6", "click 卡_普通僵尸", "click 加速");
+        var 割草机 = Program.Find("割草机3").GetComponent<Wj_割草机>();
+        等(() => 割草机.启动, 2);
+        var 掉落物 = Object.FindObjectsOfType<Data_掉落物主属性>();
+        Assert.NotEmpty(掉落物);
+        var 图像 = 掉落物[0].图像;
+        float y = 图像.position.y;
+        Play.Type("wait 0.1");
+        Assert.True(图像.position.y > y);   // thrown up, then falls and fades
+        等(() => 图像.GetComponent<SpriteRenderer>().color.a < 1, 2);
+        等(() => 掉落物.All(d => d == null), 1);
+        等(() => 割草机 == null, 5);
+        Assert.Empty(僵尸().Where(z => z.生命值_当前值 > 0));
+        Assert.NotNull(Program.Find("割草机2"));
+        // the row has no mower now: the next zombie walks through to the fail line
+        var s = Play.Type("show", "click 卡_普通僵尸", "set 移动速度 3", "click 格子_3_1", "click 卡_普通僵尸") + 等(() => UM.游戏结束, 3);
+        Assert.Contains("panels 游戏失败", s);
+        Assert.Contains("音效_游戏失败", s);
+        Assert.Equal(0, Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
+
+        // the pool level: of the first wave's six 普通僵尸 (one a row), those in the water rows drown
+        开局("后院白天1", "睡莲", "豌豆射手", "南瓜罩", "大喷菇", "咖啡豆");
+        var sp = UM.UI_刷怪器;
+        s = Play.Type("click 加速") + 等(() => sp.波数 == 1 && !sp.出兵状态, 5) + Play.Type("wait 0.1", "show");
+        Assert.Equal(new[] { 1, 2, 5, 6 }, 僵尸().Select(z => z.判断_行).OrderBy(r => r));
+        Assert.Equal(2, s.Split("音效_水花").Length - 1);
+    }
 }
