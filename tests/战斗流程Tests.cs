@@ -334,4 +334,32 @@ public class 战斗流程Tests
         Assert.Equal(new[] { 1, 2, 5, 6 }, 僵尸().Select(z => z.判断_行).OrderBy(r => r));
         Assert.Equal(2, s.Split("音效_水花").Length - 1);
     }
+
+    [Fact]
+    public void 暂停与音量与加速_Esc空格暂停按钮停走恢复音量滑条定下一声音量加速按钮切换一二倍()
+    {
+        开局("前院白天1", "向日葵", "豌豆射手", "大喷菇", "蛇草", "急救萝卜");
+        Play.Type("click 卡槽(Clone)#2", "click 格子_3_2");
+        var s = Play.Type("key Escape", "wait 1", "show");
+        Assert.Contains("speed 0 ", s);
+        Assert.Contains("panels 暂停菜单", s);
+        Assert.Matches(@"\[bar\] 向日葵 price 50 cooldown 0\.0\d/7\.5", s);   // nothing runs while paused
+        s = Play.Type("key Escape", "show");
+        Assert.Contains("speed 1 ", s);
+        Assert.DoesNotContain("暂停菜单", s);
+        Assert.Contains("panels 暂停菜单", Play.Type("key Space", "show"));
+        Assert.Contains("speed 1 ", Play.Type("click 继续", "show"));
+        Assert.Contains("speed 0 ", Play.Type("click 暂停", "set 音效 0.3", "show"));
+        s = Play.Type("click 暂停", "click 卡槽(Clone)#3", "show");
+        Assert.Contains("speed 1 ", s);
+        Assert.Contains("sounds 音效_错误@0.3", s);
+        s = Play.Type("click 加速", "show");
+        Assert.Contains("speed 2 ", s);
+        Assert.Equal(0.4f, UM.UI_加速按钮图像.color.r, 3);
+        Assert.Contains("speed 1 ", Play.Type("click 加速", "show"));
+        Assert.Equal(1, UM.UI_加速按钮图像.color.r);
+        Assert.Contains("speed 1 ", Play.Type("click 加速", "key Escape", "key Escape", "show"));   // a pause ends a 2x
+        Play.Type("key Escape", "click 主菜单", "wait 0.1", "click 前院白天1", "wait 0.1");
+        Assert.Equal(0.3f, UM.暂停菜单_音效.value);
+    }
 }
