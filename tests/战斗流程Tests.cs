@@ -362,4 +362,47 @@ public class 战斗流程Tests
         Play.Type("key Escape", "click 主菜单", "wait 0.1", "click 前院白天1", "wait 0.1");
         Assert.Equal(0.3f, UM.暂停菜单_音效.value);
     }
+
+    [Fact]
+    public void 字幕预览提示框与解锁_字幕缩小抖动消失僵尸预览站立提示框可关霸王蕉在二十次啃食击杀后解锁()
+    {
+        // the level select's tip box closes
+        Play.Start();
+        Assert.Contains("panels 提示框", Play.Type("click 选关", "wait 0.1", "show"));
+        Assert.DoesNotContain("提示框", Play.Type("click 关闭提示", "show"));
+        // the zombie preview stands; a subtitle shrinks to 1.5, shakes where it was put, and is gone when its life ends
+        Play.Type("click 前院白天1", "wait 0.1");
+        var 预览 = UM.UI_僵尸预览.GetChild(0);
+        Assert.All(Enumerable.Range(0, 预览.childCount), i =>
+            Assert.Equal("stand0", 预览.GetChild(i).GetComponent<UnityArmatureComponent>().animation.lastAnimationName));
+        Play.Type("click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_大喷菇", "click 选卡_蛇草", "click 选卡_急救萝卜", "click 开始战斗", "wait 0.02");
+        var 字幕 = Object.FindObjectsOfType<Data_字幕>().Single();
+        Assert.Equal("准备", 字幕.字幕.sprite.name);
+        Play.Type("wait 0.28");
+        Assert.Equal(1.5f, 字幕.transform.localScale.x);
+        Assert.InRange(字幕.transform.position.x, -2.05f, -1.95f);
+        Play.Type("wait 0.1");
+        Assert.True(字幕.字幕.color.a < 1);
+        Play.Type("wait 0.12");
+        Assert.True(字幕 == null);
+
+        // PVP: the 霸王蕉 card counts the zombies its side finishes off by a bite, and at twenty it unlocks at 300
+        Play.Start();
+        Play.Type("click PVP", "wait 0.1", "click 选卡_霸王蕉", "click 选卡_迅猛萝幼苗", "click 选卡_蛇草", "click 选卡_玉米狗",
+            "click 选卡_向日葵", "click 选卡_普通僵尸", "click 选卡_热狗小鬼", "click 选卡_撑杆僵尸", "click 选卡_忍者僵尸",
+            "click 选卡_气球僵尸", "click 选卡_火龙小鬼", "click 准备1", "click 准备2", "wait 0.1");
+        var 卡 = UM.UI_卡牌框集[1];
+        Assert.Contains("card 卡槽(Clone)#2 [bar] 霸王蕉 price 0 cooldown 30/30 locked", Play.Type("show"));
+        卡.资源_初始价格 = 18;   // as after eighteen such zombies
+        UM.资源_阳光 = 1000;
+        Play.Type("click 卡槽(Clone)#5", "click 格子_3_5", "click 卡槽(Clone)#7", "click 格子_3_6", "click 加速");
+        等(() => 卡.资源_初始价格 == 19, 5);
+        Assert.True(卡.无法使用);
+        Play.Type("click 卡槽(Clone)#5", "click 格子_2_5", "click 卡槽(Clone)#7", "click 格子_2_6");
+        等(() => !卡.无法使用, 6);
+        var s = Play.Type("show");
+        Assert.Matches(@"(?m)^card 卡槽\(Clone\)#2 \[bar\] 霸王蕉 price 300 cooldown 30/30$", s);
+        Play.Type("click 卡槽(Clone)#2", "click 格子_1_2");
+        Assert.Single(单位("霸王蕉"));
+    }
 }
