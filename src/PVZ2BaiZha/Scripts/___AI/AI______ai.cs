@@ -175,7 +175,17 @@ public class AI_贪食茄巨兽ai : MonoBehaviour
     /// </summary>
     private void 行动_目标集判断()
     {
-        
+        if (Data_主属性.判断_行 != 0)
+        {
+            List<Data_单位主属性> list = Mannger_游戏管理器.GetMannger.单位集_获取(Data_主属性.判断_行);
+            for (int i = 0; i < list.Count; i++)
+            {
+                if (list[i] != null && 判断_目标判断(list[i]))
+                {
+                    Data_主属性.判断_当前目标 = list[i];
+                }
+            }
+        }
     }
 
     // 状态改变 /////////////////////////////
