@@ -53,7 +53,7 @@ public class 战斗流程Tests
         Assert.Contains("card 卡槽(Clone)#2 [deck] 豌豆射手 price 100", s);
         Assert.Contains("card 卡槽(Clone)#3 [deck] 向日葵 price 50", s);
         Assert.Contains("card 选卡_豌豆射手 [picker] 豌豆射手 price 100 cooldown 7.5/7.5 selected", s);
-        s = Play.Type("click 选卡_豌豆射手", "click 卡槽(Clone)#3", "click 卡槽(Clone)#1", "show");
+        s = Play.Type("click 选卡_豌豆射手", "click 卡槽(Clone)#3", "click 卡槽(Clone)#1", "click 选卡_铲子", "show");
         Assert.Contains("card 卡槽(Clone)#1 [deck] Bt_铲子", s);
         Assert.Contains("card 卡槽(Clone)#2 [deck] -", s);
         Assert.Contains("card 卡槽(Clone)#3 [deck] -", s);
@@ -77,7 +77,7 @@ public class 战斗流程Tests
         Assert.Contains("subtitle 准备", s);
         Assert.Contains("speed 0 ", s);
         Assert.Contains("sounds 音效_准备放置植物", s);
-        Assert.Contains("panels \n", s + "\n");
+        Assert.Matches("(?m)^panels $", s);   // the picker is gone
         Assert.Contains("[deck] 豌豆射手", s);
         Assert.Contains("subtitle 安放", Play.Type("wait 0.5", "show"));
         s = Play.Type("wait 0.5", "show");
