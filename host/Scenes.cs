@@ -365,7 +365,6 @@ public static class Scenes
                 var d = 光标.AddComponent<Data_PVP选择地块>();
                 d.阵营 = 阵营;
                 d.地块 = GameObject.FindGameObjectsWithTag("地图格子").First(g => g.name == (阵营 == 1 ? "格子_3_1" : "格子_3_9")).transform;
-                光标.SetActive(false);
             }
             for (int r = 2; r <= 4; r++)
             {
