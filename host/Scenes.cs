@@ -122,7 +122,7 @@ public static class Scenes
             var g = Obj("图鉴_" + d.标签, root.transform);
             var e = g.AddComponent<Data_图鉴主属性>();
             e.显示图片 = 按钮(g, e, "按下").GetComponent<Image>();
-            e.资源_图片 = Prefabs.空图;
+            e.资源_图片 = new Sprite { name = d.标签 };
             e.资源_文字属性 = $"生命 {d.生命值_上限值}  防具 {d.防具_上限值}  攻击 {d.攻击_伤害值}";
             e.资源_文字简介 = d.标签;
             e.资源_文字抗性 = $"爆炸 {d.属性修正_爆炸抗性}  火焰 {d.属性修正_火焰抗性}";
@@ -222,16 +222,19 @@ public static class Scenes
                 c.模式_选卡框 = true;
                 c.阵营 = 2;
             }
+            var 铲子2 = 卡(um.UI_选择卡牌框2, "选卡_铲子2", "Bt_铲子", 固定: true);
+            铲子2.模式_选卡框 = true;
+            铲子2.阵营 = 2;
             um.UI_选卡信息图像2 = 图像("选卡信息图像2", canvas.transform);
             um.UI_选卡信息文字2 = 文字("选卡信息文字2", canvas.transform);
             um.UI_阳光框2 = 文字("脑子", canvas.transform);
             um.UI_阳光框2.transform.position = new Vector3(14, 9, 0);
             um.资源_阳光2 = 100;
             um.PVP植物收入_上限 = um.PVP僵尸收入_上限 = 5;
-            var 准备1 = 文字("准备1文字", canvas.transform, "准 备");
-            var 准备2 = 文字("准备2文字", canvas.transform, "准 备");
-            按钮("准备1", canvas.transform, um, "PVP准备", 准备1);
-            按钮("准备2", canvas.transform, um, "PVP准备", 准备2);
+            var 准备1 = 文字("准备1文字", um.UI_总选卡框, "准 备");
+            var 准备2 = 文字("准备2文字", um.UI_总选卡框2, "准 备");
+            按钮("准备1", um.UI_总选卡框, um, "PVP准备", 准备1);
+            按钮("准备2", um.UI_总选卡框2, um, "PVP准备", 准备2);
             um.分数框 = Obj("分数框", canvas.transform, active: false).transform;
             foreach (var n in new[] { "分数1", "分数2", "分数3", "失去分数1", "失去分数2", "失去分数3" })
                 typeof(Mannger_UI管理器).GetField(n).SetValue(um, Obj(n, um.分数框).transform);
