@@ -98,7 +98,8 @@ public class 模式与菜单Tests
         Play.Start();
         var 开局 = Play.Type("click PVP", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_急救萝卜", "click 选卡_美须藤", "click 选卡_西瓜投手",
             "click 选卡_撑杆僵尸", "click 选卡_救生圈塑料盆僵尸", "click 选卡_准备充分", "click 选卡_Z科技保险公司", "click 选卡_大锅",
-            "click 准备1", "click 准备2", "key I", "key H", "key H", "key H", "key Return", "key W", "key W", "key Space", "wait 5", "show");
+            "click 准备1", "click 准备2", "key I", "key I", "key Y", "key H", "key H", "key H", "key J", "key U", "key Return",
+            "key E", "key Q", "key D", "key A", "key W", "key W", "key Space", "wait 5", "show");
         Assert.Contains("speed 1  sun 75  brains 50  score 0", 开局);
         Assert.Equal(new Vector2(3, -0.8f), 单位("撑杆僵尸").Single().初始位置);
         Assert.Contains("unit 向日葵 side 1 row 1 at -12,5.5", 开局);
@@ -132,7 +133,7 @@ public class 模式与菜单Tests
     }
 
     [Fact]
-    public void 挑战_黄金时间大波警告后停产阳光_病毒性扩散僵尸临死分裂为两个()
+    public void 挑战_黄金时间大波警告后停产阳光_病毒性扩散僵尸临死分裂为两个_蘑菇派对死去植物换成小喷菇()
     {
         Play.Start();
         Play.Type("click 黄金时间", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_阳光菇", "click 选卡_宅宅萝卜", "click 选卡_美人樱",
@@ -154,6 +155,13 @@ public class 模式与菜单Tests
         Play.Type("wait 0.02", "click 卡槽(Clone)#1", $"click 格子_{僵尸.判断_行}_9", "wait 6");
         Assert.Empty(单位("普通僵尸"));
         Assert.Equal(2, 单位("普通小鬼").Length);
+
+        Play.Start();
+        Play.Type("click 蘑菇派对", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_急救萝卜", "click 选卡_宅宅萝卜", "click 选卡_美人樱",
+            "click 开始战斗", "wait 2", "click 卡槽(Clone)#1", "click 格子_3_1", "click 卡槽(Clone)#2", "click 格子_3_1", "wait 0.1");
+        Assert.Empty(单位("向日葵"));
+        var 小喷菇 = 单位("小喷菇").Single();
+        Assert.Equal((1, new Vector3(-12, -0.5f, 0)), (小喷菇.判断_阵营, 小喷菇.transform.position));
         Assert.Empty(UnityHost.Errors);
     }
 
