@@ -57,9 +57,9 @@ public class 模式与菜单Tests
         var 胜利 = Play.Type("show");
         Assert.Contains("panels 无尽胜利", 胜利);
         var 单位集 = 场上(胜利);
-        Assert.Equal(5, 单位集.Count);
+        Assert.Equal(6, 单位集.Count);
         int 阳光 = Mannger_UI管理器.GetMannger.资源_阳光;
-        Assert.Equal((1, 阳光, 2, 2, 2, 5), (PlayerPrefs.GetInt("无尽存档"), PlayerPrefs.GetInt("无尽存档_阳光"), PlayerPrefs.GetInt("无尽_当前波数"),
+        Assert.Equal((1, 阳光, 2, 2, 2, 6), (PlayerPrefs.GetInt("无尽存档"), PlayerPrefs.GetInt("无尽存档_阳光"), PlayerPrefs.GetInt("无尽_当前波数"),
             PlayerPrefs.GetInt("无尽_存档波数"), PlayerPrefs.GetInt("无尽_最大波数"), PlayerPrefs.GetInt("无尽存档_单位数")));
 
         var 下一波 = Play.Type("click 下一波", "wait 0.02", "show");
