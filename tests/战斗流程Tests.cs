@@ -109,8 +109,8 @@ public class 战斗流程Tests
         Play.Type("click PVP", "wait 0.1", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_阳光菇", "click 选卡_贪食茄贡品",
             "click 选卡_急救萝卜", "click 选卡_普通僵尸", "click 选卡_Z科技兴奋剂", "click 选卡_热狗小鬼", "click 选卡_撑杆僵尸",
             "click 选卡_忍者僵尸", "click 选卡_气球僵尸", "click 准备1", "click 准备2", "wait 0.1",
-            "click 卡槽(Clone)#2", "click 格子_3_2", "click 卡槽(Clone)#7", "click 格子_3_8");
-        s = Play.Type("click 卡槽(Clone)#8", "show");
+            "click 卡槽(Clone)#2", "click 格子_3_2", "click 卡槽(Clone)#8", "click 格子_3_8");
+        s = Play.Type("click 卡槽(Clone)#9", "show");
         Assert.Contains("brains 0 ", s);
         Assert.Contains("[bar] Z科技兴奋剂 price 50 cooldown 0.02/20", s);
         Assert.Null(UM.全局_当前选择卡槽2);
@@ -395,10 +395,10 @@ public class 战斗流程Tests
         Assert.Contains("card 卡槽(Clone)#2 [bar] 霸王蕉 price 0 cooldown 30/30 locked", Play.Type("show"));
         卡.资源_初始价格 = 18;   // as after eighteen such zombies
         UM.资源_阳光 = 1000;
-        Play.Type("click 卡槽(Clone)#5", "click 格子_3_5", "click 卡槽(Clone)#7", "click 格子_3_6", "click 加速");
+        Play.Type("click 卡槽(Clone)#5", "click 格子_3_5", "click 卡槽(Clone)#8", "click 格子_3_6", "click 加速");
         等(() => 卡.资源_初始价格 == 19, 5);
         Assert.True(卡.无法使用);
-        Play.Type("click 卡槽(Clone)#5", "click 格子_2_5", "click 卡槽(Clone)#7", "click 格子_2_6");
+        Play.Type("click 卡槽(Clone)#5", "click 格子_2_5", "click 卡槽(Clone)#8", "click 格子_2_6");
         等(() => !卡.无法使用, 6);
         var s = Play.Type("show");
         Assert.Matches(@"(?m)^card 卡槽\(Clone\)#2 \[bar\] 霸王蕉 price 300 cooldown 30/30$", s);
