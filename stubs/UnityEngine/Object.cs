@@ -139,7 +139,6 @@ namespace UnityEngine
         public string tag { get => m_GameObject.tag; set => m_GameObject.tag = value; }
 
         public T GetComponent<T>() => m_GameObject.GetComponent<T>();
-        public T GetComponentInChildren<T>() where T : Component => m_GameObject.GetComponentInChildren<T>();
 
         public void SendMessage(string methodName) => UnityHost.SendMessage(m_GameObject, methodName, null, false);
         public void SendMessage(string methodName, object value) => UnityHost.SendMessage(m_GameObject, methodName, value, true);

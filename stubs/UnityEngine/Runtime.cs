@@ -183,15 +183,13 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1;
-        public bool isPlaying { get; private set; }
 
         public void Play()
         {
-            isPlaying = true;
             if (clip != null) UnityHost.Sounds.Add((clip.name, volume));
         }
-        public void Stop() => isPlaying = false;
-        public void Pause() => isPlaying = false;
+        public void Stop() { }
+        public void Pause() { }
 
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position, float volume)
         {

@@ -33,7 +33,6 @@ namespace UnityEngine
         /// <summary>Clips played on the audio device: name and volume.</summary>
         public static readonly List<(string clip, float volume)> Sounds = new List<(string, float)>();
         public static bool QuitRequested;
-        public static int FrameCount;
 
         class InvokeCall
         {
@@ -141,7 +140,6 @@ namespace UnityEngine
         /// <summary>One frame: Start, FixedUpdate and the physics step, Update, due invokes, LateUpdate, destroys, scene change.</summary>
         public static void Frame()
         {
-            FrameCount++;
             Time.time += FrameTime;
             RunStarts();
             Each("FixedUpdate");
