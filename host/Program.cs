@@ -6,6 +6,7 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 
 public static class Program
@@ -44,6 +45,7 @@ public static class Program
                 case "scene":
                     if (!UnityHost.SceneNames.Contains(Arg(w, 1))) return "no scene " + w[1];
                     UnityHost.LoadScene(w[1]);
+                    UnityHost.Frame();
                     return "";
                 case "click":
                     return Click(Arg(w, 1));
@@ -100,7 +102,10 @@ public static class Program
         if (b == null) return "no button " + name;
         UnityHost.MoveMouse(b.transform.position.x, b.transform.position.y);
         if (!UnityHost.Click(b)) return name + " is not interactable";
+        var scene = SceneManager.GetActiveScene().name;
         UnityHost.Frame();
+        // a click that changes the scene: the new scene's first frame runs before the next input, as on screen
+        if (SceneManager.GetActiveScene().name != scene) UnityHost.Frame();
         return "";
     }
 

@@ -85,7 +85,7 @@ public class 模式与菜单Tests
         Play.Start();
         Play.Type("click PVP", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_急救萝卜", "click 选卡_美须藤", "click 选卡_西瓜投手",
             "click 选卡_撑杆僵尸", "click 选卡_救生圈塑料盆僵尸", "click 选卡_准备充分", "click 选卡_Z科技保险公司", "click 选卡_大锅",
-            "click 准备1", "click 准备2", "click 加速", "key W", "key Space", "wait 10", "key S", "key S", "key Space", "wait 10", "key W", "key Space");
+            "click 准备1", "click 准备2", "click 加速", "key E", "key W", "key Space", "wait 10", "key S", "key S", "key Space", "wait 10", "key W", "key Space");
         Assert.Equal(new[] { 2.5f, -0.5f, -3.5f }, 单位("豌豆射手").Select(d => d.transform.position.y).OrderDescending());
         var um = Mannger_UI管理器.GetMannger;
         Play.Type("mouse 0 -20", "wait 5");
@@ -99,12 +99,12 @@ public class 模式与菜单Tests
         var 开局 = Play.Type("click PVP", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_急救萝卜", "click 选卡_美须藤", "click 选卡_西瓜投手",
             "click 选卡_撑杆僵尸", "click 选卡_救生圈塑料盆僵尸", "click 选卡_准备充分", "click 选卡_Z科技保险公司", "click 选卡_大锅",
             "click 准备1", "click 准备2", "key I", "key I", "key Y", "key H", "key H", "key H", "key J", "key U", "key Return",
-            "key E", "key Q", "key D", "key A", "key W", "key W", "key Space", "wait 5", "show");
+            "key Q", "key E", "key D", "key A", "key W", "key W", "key Space", "wait 5", "show");
         Assert.Contains("speed 1  sun 75  brains 50  score 0", 开局);
         Assert.Equal(new Vector2(3, -0.8f), 单位("撑杆僵尸").Single().初始位置);
         Assert.Contains("unit 向日葵 side 1 row 1 at -12,5.5", 开局);
         Assert.Contains("panels 分数框\n", 开局);
-        Play.Type("key E", "wait 0.1", "key Space", "key I", "key U", "key K", "key K", "key K", "wait 5", "key Return", "wait 0.1");
+        Play.Type("key Q", "wait 0.1", "key Space", "key I", "key U", "key K", "key K", "key K", "wait 5", "key Return", "wait 0.1");
         var 救生圈 = 单位("救生圈塑料盆僵尸").Single();
         Assert.Equal((2.2f, 462.5f), (救生圈.transform.position.y, 救生圈.防具_当前值));
         Assert.Empty(单位("向日葵"));
@@ -137,7 +137,7 @@ public class 模式与菜单Tests
     {
         Play.Start();
         Play.Type("click 黄金时间", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_阳光菇", "click 选卡_宅宅萝卜", "click 选卡_美人樱",
-            "click 开始战斗", "wait 2", "click 加速", "click 卡槽(Clone)#1", "click 格子_3_1", "mouse 0 -20", "wait 20");
+            "click 开始战斗", "wait 2", "click 加速", "click 卡槽(Clone)#2", "click 格子_3_1", "mouse 0 -20", "wait 20");
         var 向日葵 = 单位("向日葵").Single();
         Assert.Contains("sun 50 ", Play.Type("show"));
         Assert.False(Mannger_游戏管理器.GetMannger.游戏规则_植物不生产阳光);
@@ -152,13 +152,13 @@ public class 模式与菜单Tests
         Play.Type("click 病毒性扩散", "click 选卡_急救萝卜", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_宅宅萝卜", "click 选卡_美人樱",
             "click 开始战斗", "wait 2", "click 加速", "wait 10.5");
         var 僵尸 = 单位("普通僵尸").Single();
-        Play.Type("wait 0.02", "click 卡槽(Clone)#1", $"click 格子_{僵尸.判断_行}_9", "wait 6");
+        Play.Type("wait 0.02", "click 卡槽(Clone)#2", $"click 格子_{僵尸.判断_行}_9", "wait 6");
         Assert.Empty(单位("普通僵尸"));
         Assert.Equal(2, 单位("普通小鬼").Length);
 
         Play.Start();
         Play.Type("click 蘑菇派对", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_急救萝卜", "click 选卡_宅宅萝卜", "click 选卡_美人樱",
-            "click 开始战斗", "wait 2", "click 卡槽(Clone)#1", "click 格子_3_1", "click 卡槽(Clone)#2", "click 格子_3_1", "wait 0.1");
+            "click 开始战斗", "wait 2", "click 卡槽(Clone)#2", "click 格子_3_1", "click 卡槽(Clone)#1", "click 格子_3_1", "wait 0.1");
         Assert.Empty(单位("向日葵"));
         var 小喷菇 = 单位("小喷菇").Single();
         Assert.Equal((1, new Vector3(-12, -0.5f, 0)), (小喷菇.判断_阵营, 小喷菇.transform.position));

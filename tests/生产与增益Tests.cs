@@ -12,7 +12,7 @@ public class 生产与增益Tests
     {
         Play.Start();
         Play.Type("click 前院白天1", "click 选卡_向日葵", "click 选卡_豌豆射手", "click 选卡_双子向日葵", "click 选卡_阳光菇",
-            "click 选卡_宅宅萝卜", "click 开始战斗", "wait 4", "click 卡槽(Clone)#1", "click 格子_3_2", "mouse 0 -20");
+            "click 选卡_宅宅萝卜", "click 开始战斗", "wait 4", "click 卡槽(Clone)#2", "click 格子_3_2", "mouse 0 -20");
         Assert.Contains("sun 0 ", Play.Type("show"));
         var screen = Play.Type("wait 8.5", "show");
         Assert.Contains("sun 25 ", screen);
