@@ -76,6 +76,18 @@ public class 模式与菜单Tests
         Assert.Equal(单位集, 场上(继续));
         Assert.Contains(" 开始战斗 ", 继续);
         Assert.Empty(UnityHost.Errors);
+
+        // losing: a zombie past the used-up mowers reaches the fail line; the save is cleared and the waves held shown
+        Play.Type("click 开始战斗", "wait 2", "click 加速", "wait 8");
+        foreach (var m in Object.FindObjectsOfType<Wj_割草机>()) Object.Destroy(m.gameObject);
+        Play.Type("wait 0.02");
+        var 僵尸 = Object.FindObjectsOfType<Data_单位主属性>().First(d => d.标签 == "普通僵尸");
+        僵尸.transform.position = new Vector3(-17.3f, 僵尸.transform.position.y, 0);
+        var 失败 = Play.Type("wait 0.1", "show");
+        Assert.Contains("panels 无尽失败 进度条", 失败);
+        Assert.Contains("text 无尽失败文字: 你坚持了 1 波", 失败);
+        Assert.Equal(0, PlayerPrefs.GetInt("无尽存档"));
+        Assert.Contains("无尽_UI_继续游戏(off)", 失败);
     }
 
     [Fact]
