@@ -193,8 +193,7 @@ public static class Prefabs
     }
 
     static IEnumerable<Component> Components(GameObject g) =>
-        Enumerable.Range(0, 1).SelectMany(_ => new[] { g }.Concat(Descendants(g.transform)))
-            .SelectMany(o => o.GetComponents<Component>());
+        new[] { g }.Concat(Descendants(g.transform)).SelectMany(o => o.GetComponents<Component>());
 
     static IEnumerable<GameObject> Descendants(Transform t)
     {
