@@ -45,12 +45,10 @@ public static class Prefabs
         UnityFactory.factory.LoadDragonBonesData(Path.Combine(assets, "skeletons.tsv"));
         var lines = Read("prefabs.tsv");
         var made = new List<(GameObject, Dictionary<string, string>)>();
-        All[空特效] = Effect(空特效, typeof(TX_动画特效));
         foreach (var f in lines.Where(f => f["kind"] == "clip")) UnityHost.RegisterAsset(f["name"], Clip(f["name"]));
         foreach (var f in lines.Where(f => f["kind"] != "clip")) made.Add((Build(f), f));
         foreach (var (g, f) in made) Fill(g, f);
         foreach (var (g, f) in made) Link(g, g);
-        Link(All[空特效], All[空特效]);
         foreach (var f in Read("levels.tsv")) Level(f);
         foreach (var kv in All) UnityHost.RegisterAsset(kv.Key, kv.Value);
     }
@@ -84,21 +82,12 @@ public static class Prefabs
         return a;
     }
 
-    static BoxCollider2D Box(GameObject g, float w, float h, float ox, float oy, bool trigger = true)
+    static void Box(GameObject g, float w, float h, float ox, float oy)
     {
         var c = g.AddComponent<BoxCollider2D>();
         c.size = new Vector2(w, h);
         c.offset = new Vector2(ox, oy);
-        c.isTrigger = trigger;
-        return c;
-    }
-
-    static GameObject Effect(string name, Type type)
-    {
-        var g = UnityHost.NewPrefab(name);
-        g.AddComponent(type);
-        Armature(g, name);
-        return g;
+        c.isTrigger = true;
     }
 
     static GameObject Build(Dictionary<string, string> f)
@@ -287,12 +276,8 @@ public static class Prefabs
         string name = f["name"];
         Levels.Add(f);
         var g = UnityHost.NewPrefab("刷怪器_" + name);
-        var 刷怪器 = g.AddComponent<Data_刷怪器>();
-        foreach (var kv in f.Where(kv => kv.Key != "name" && kv.Key != "kind" && kv.Key != "场景"))
-        {
-            var fi = typeof(Data_刷怪器).GetField(kv.Key) ?? throw new ArgumentException($"levels.tsv: no field {kv.Key}");
-            fi.SetValue(刷怪器, Value(fi.FieldType, kv.Value));
-        }
+        g.AddComponent<Data_刷怪器>();
+        foreach (var kv in f.Where(kv => kv.Key != "name" && kv.Key != "kind" && kv.Key != "场景")) Set(g, kv.Key, kv.Value);
         All[g.name] = g;
         var preview = UnityHost.NewPrefab("僵尸预览_" + name);
         preview.AddComponent<Data_僵尸预览>();

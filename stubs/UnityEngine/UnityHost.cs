@@ -275,7 +275,7 @@ namespace UnityEngine
         }
 
         /// <summary>Calls a script's method by name, as the engine calls messages: an exception is logged and the frame goes on.</summary>
-        public static object Invoke(Object target, MethodInfo mi, object[] args)
+        internal static object Invoke(Object target, MethodInfo mi, object[] args)
         {
             try { return mi.Invoke(target, args); }
             catch (TargetInvocationException e) { Exception(e.InnerException ?? e); }
