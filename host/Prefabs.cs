@@ -6,6 +6,7 @@
 //   ai=A,B       the behaviour classes (or engine/DragonBones components) added to the prefab
 //   arm=NAME     the armature name (default: 标签 for units, else the prefab name); noarm=1 for none
 //   click=1      a "点击碰撞" child collider the player can click
+//   box=w,h,x,y  a unit's collider: size and offset (x is toward the side it faces; default 1,1,0,0.5)
 //   卡.F=V       a field of the unit's card (Data_卡槽) in the card picker
 //   F=V          a field of the first component that has it (Class.F=V to name the component); values: numbers,
 //                true/false, enum names, x,y vectors, @prefab references, a|b|c lists, +Type (a child of its own
@@ -105,7 +106,8 @@ public static class Prefabs
                 g.tag = "单位";
                 g.layer = 单位层;
                 g.AddComponent<Data_单位主属性>();
-                Box(g, 1, 1, 0, 0.5f);
+                var box = f.TryGetValue("box", out var bx) ? bx.Split(',').Select(x => float.Parse(x, CultureInfo.InvariantCulture)).ToArray() : new[] { 1, 1, 0, 0.5f };
+                Box(g, box[0], box[1], box[2], box[3]);
                 Units.Add(name);
                 break;
             case "bullet":
@@ -146,7 +148,7 @@ public static class Prefabs
     {
         foreach (var kv in f)
         {
-            if (kv.Key is "name" or "kind" or "ai" or "arm" or "click" or "noarm" || kv.Key.StartsWith("卡.")) continue;
+            if (kv.Key is "name" or "kind" or "ai" or "arm" or "click" or "noarm" or "box" || kv.Key.StartsWith("卡.")) continue;
             if (kv.Key == "anim")
             {
                 var e = kv.Value.Split(':');

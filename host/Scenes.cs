@@ -126,7 +126,7 @@ public static class Scenes
             e.资源_文字属性 = $"生命 {d.生命值_上限值}  防具 {d.防具_上限值}  攻击 {d.攻击_伤害值}";
             e.资源_文字简介 = d.标签;
             e.资源_文字抗性 = $"爆炸 {d.属性修正_爆炸抗性}  火焰 {d.属性修正_火焰抗性}";
-            e.资源_文字描述 = d.种族;
+            e.资源_文字描述 = string.Join(" ", typeof(Data_单位主属性).GetFields().Where(f => f.Name.StartsWith("种族_") && (bool)f.GetValue(d)).Select(f => f.Name.Substring(3)).Prepend(d.判断_阵营 == 1 ? "植物" : "僵尸"));
         }
         按钮("返回", root.transform, root.AddComponent<Data_主界面UI>(), "切换场景", 主界面);
     }
@@ -234,8 +234,8 @@ public static class Scenes
             um.PVP植物收入_上限 = um.PVP僵尸收入_上限 = 5;
             var 准备1 = 文字("准备1文字", um.UI_总选卡框, "准 备");
             var 准备2 = 文字("准备2文字", um.UI_总选卡框2, "准 备");
-            按钮("准备1", um.UI_总选卡框, um, "PVP准备", 准备1);
-            按钮("准备2", um.UI_总选卡框2, um, "PVP准备", 准备2);
+            um.开始战斗按钮 = 按钮("准备1", um.UI_总选卡框, um, "PVP准备", 准备1);   // greyed by the manager while its deck has an empty slot
+            um.开始战斗按钮2 = 按钮("准备2", um.UI_总选卡框2, um, "PVP准备", 准备2);
             um.分数框 = Obj("分数框", canvas.transform, active: false).transform;
             foreach (var n in new[] { "分数1", "分数2", "分数3", "失去分数1", "失去分数2", "失去分数3" })
                 typeof(Mannger_UI管理器).GetField(n).SetValue(um, Obj(n, um.分数框).transform);
@@ -289,7 +289,7 @@ public static class Scenes
             {
                 var p = Obj("出怪点" + r, 刷怪.transform, 列X(9) + 4, 行Y(r));
                 p.transform.localScale = new Vector3(-1, 1, 1);
-                sp.出怪点配置.Add(p.transform);
+                (泳池 && (r == 3 || r == 4) ? sp.二路出怪点配置 : sp.出怪点配置).Add(p.transform);   // the pool's water rows are the second lane group
             }
         sp.物体_旗帜 = Prefabs.All["Ui_旗帜"];
         sp.UI_进度条 = Obj("进度条", canvas.transform, active: false).transform;

@@ -52,7 +52,9 @@ public class 巨人与物件Tests
     public void Z科技旗帜_PVP中植物打倒旗帜得分()
     {
         Play.Start();
-        Play.Type("click PVP", "wait 0.1", "click 选卡_豌豆射手", "click 准备1", "click 准备2");
+        Play.Type("click PVP", "wait 0.1", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_急救萝卜", "click 选卡_美须藤",
+            "click 选卡_西瓜投手", "click 选卡_普通僵尸", "click 选卡_撑杆僵尸", "click 选卡_热狗小鬼", "click 选卡_忍者僵尸", "click 选卡_墓碑",
+            "click 准备1", "click 准备2");
         Assert.Contains("score 0", Play.Type("click 卡槽(Clone)#2", "click 格子_3_5", "show"));
         var screen = Play.Type("wait 40", "show");
         Assert.Contains("score 1", screen);

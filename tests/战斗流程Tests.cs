@@ -90,7 +90,7 @@ public class 战斗流程Tests
     }
 
     [Fact]
-    public void 选战斗卡_冷却中或阳光不足时报错立即触发卡当场作用于己方()
+    public void 选战斗卡_冷却中或阳光不足时报错立即触发卡当场作用于己方_九个贡品召唤贪食茄巨兽()
     {
         开局("前院白天1", "豌豆射手", "向日葵", "阳光菇", "贪食茄贡品", "急救萝卜");
         var s = Play.Type("click 卡槽(Clone)#2", "show");
@@ -103,6 +103,18 @@ public class 战斗流程Tests
         s = Play.Type("click 卡槽(Clone)#5", "show");
         Assert.Contains("[bar] 贪食茄贡品 price 25 cooldown 5/5 selected", s);
         Assert.Equal("贪食茄贡品", UM.全局_当前选择卡槽.资源_单位.GetComponent<Data_单位主属性>().标签);
+
+        // nine tributes in a 3x3 block, the middle one last, summon the 贪食茄巨兽 in their place (sun and cooldown given)
+        var 贡品卡 = UM.UI_卡牌框集[4];
+        foreach (var 格 in new[] { "2_4", "2_5", "2_6", "3_4", "3_6", "4_4", "4_5", "4_6", "3_5" })
+        {
+            Play.Type("click 格子_" + 格, "wait 0.1");
+            UM.资源_阳光 = 25;
+            贡品卡.冷却_当前值 = 贡品卡.冷却_上限值;
+            Play.Type("click 卡槽(Clone)#5");
+        }
+        Assert.Empty(单位("贪食茄贡品"));
+        Assert.Equal(new Vector3(0, -0.5f, 0), 单位("贪食茄巨兽").Single().transform.position);
 
         // PVP: the zombie side's instant card acts on its own units at once, paid in brains
         Play.Start();
@@ -275,10 +287,10 @@ public class 战斗流程Tests
         Assert.Contains("音效_开始进攻", s);
         等(() => !sp.出兵状态, 3);
         var 第一波 = 僵尸();
-        Assert.Equal(4, 第一波.Count);   // six 普通僵尸, one a spawn point (row); the two in the pool rows drowned
+        Assert.Equal(6, 第一波.Count);   // six 普通僵尸, one a spawn point of the land rows (the pool rows are the swimmers' lane group)
         Assert.All(第一波, z => Assert.InRange(z.transform.position.x, 14, 17));
         Assert.All(第一波, z => Assert.Equal(-1, z.判断_前进方向));
-        Assert.Equal(new[] { 1, 2, 5, 6 }, 第一波.Select(z => z.判断_行).OrderBy(r => r));
+        Assert.Equal(new[] { 1, 2, 5, 6 }, 第一波.Select(z => z.判断_行).Distinct().OrderBy(r => r));
         Assert.All(第一波, z => Assert.Equal(z.transform.position.y, 6 - 3 * (z.判断_行 - 1) - 0.8f, 3));
         float 进度 = sp.进度条_进度.fillAmount;
         Assert.True(进度 > 0);
@@ -327,12 +339,17 @@ public class 战斗流程Tests
         Assert.Contains("音效_游戏失败", s);
         Assert.Equal(0, Mannger_游戏管理器.GetMannger.游戏属性_游戏速度);
 
-        // the pool level: of the first wave's six 普通僵尸 (one a row), those in the water rows drown
+        // the pool level: of the first wave's six 普通僵尸 (land rows), one pushed into a water row drowns
         开局("后院白天1", "睡莲", "豌豆射手", "南瓜罩", "大喷菇", "咖啡豆");
         var sp = UM.UI_刷怪器;
-        s = Play.Type("click 加速") + 等(() => sp.波数 == 1 && !sp.出兵状态, 5) + Play.Type("wait 0.1", "show");
-        Assert.Equal(new[] { 1, 2, 5, 6 }, 僵尸().Select(z => z.判断_行).OrderBy(r => r));
-        Assert.Equal(2, s.Split("音效_水花").Length - 1);
+        Play.Type("click 加速");
+        等(() => sp.波数 == 1 && !sp.出兵状态, 5);
+        var 落水 = 僵尸().First(z => z.判断_行 == 2);
+        落水.transform.position += new Vector3(0, -3, 0);
+        s = Play.Type("wait 0.5", "show");
+        Assert.Single(s.Split("音效_水花").Skip(1));
+        Assert.True(落水 == null);
+        Assert.Equal(5, 僵尸().Count);
     }
 
     [Fact]

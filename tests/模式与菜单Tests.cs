@@ -95,7 +95,8 @@ public class 模式与菜单Tests
     {
         // plants destroy the three Z-tech flags; the zombie side's insurance pays 300 brains for each
         Play.Start();
-        Play.Type("click PVP", "click 选卡_豌豆射手", "click 选卡_向日葵", "click 选卡_急救萝卜", "click 选卡_美须藤", "click 选卡_西瓜投手",
+        Assert.Contains("准备1 is not interactable", Play.Type("click PVP", "click 选卡_豌豆射手", "click 准备1"));   // a slot is empty
+        Play.Type("click 选卡_向日葵", "click 选卡_急救萝卜", "click 选卡_美须藤", "click 选卡_西瓜投手",
             "click 选卡_撑杆僵尸", "click 选卡_救生圈塑料盆僵尸", "click 选卡_准备充分", "click 选卡_Z科技保险公司", "click 选卡_大锅",
             "click 准备1", "click 准备2", "click 加速", "key E", "key W", "key Space", "wait 10", "key S", "key S", "key Space", "wait 10", "key W", "key Space");
         Assert.Equal(new[] { 2.5f, -0.5f, -3.5f }, 单位("豌豆射手").Select(d => d.transform.position.y).OrderDescending());
@@ -105,6 +106,9 @@ public class 模式与菜单Tests
         var 胜 = Play.Type("wait 20", "show");
         Assert.Equal((3, um.资源_阳光 + 300 + 900), (um.分数, um.资源_阳光2));
         Assert.Contains("panels 分数框 植物胜利", 胜);
+        Play.Type(Enumerable.Repeat("key E", 6).Concat(Enumerable.Repeat("key I", 6)).ToArray());   // the cursors stop at the last card
+        Assert.All(Object.FindObjectsOfType<Data_PVP卡槽选择框>(), c => Assert.Equal(5, c.位置));
+        Assert.Empty(UnityHost.Errors);
 
         // incomes tick; a zombie at the fail line wins; 准备充分 arms a zombie on the back line; 大锅 pays for a lost plant
         Play.Start();
@@ -190,5 +194,6 @@ public class 模式与菜单Tests
         Play.Type("click 图鉴_豌豆射手");
         Assert.Equal("豌豆射手", m.显示图片.sprite.name);
         Assert.Equal("豌豆射手", m.显示文字简介.text);
+        Assert.Equal("植物 豌豆", m.显示文字描述.text);
     }
 }

@@ -29,7 +29,7 @@ public class Data_PVP卡槽选择框 : MonoBehaviour
                     卡槽框.GetChild(i).GetComponent<Data_卡槽>().选中 = false;
                 }
             }
-            if (Input.GetKeyUp(KeyCode.E) && 位置 < Mannger_UI管理器.GetMannger.卡牌框数)
+            if (Input.GetKeyUp(KeyCode.E) && 位置 < Mannger_UI管理器.GetMannger.卡牌框数 - 1)
             {
                 位置++;
 
@@ -67,7 +67,7 @@ public class Data_PVP卡槽选择框 : MonoBehaviour
                     卡槽框.GetChild(i).GetComponent<Data_卡槽>().选中 = false;
                 }
             }
-            if (Input.GetKeyUp(KeyCode.I) && 位置 < Mannger_UI管理器.GetMannger.卡牌框数)
+            if (Input.GetKeyUp(KeyCode.I) && 位置 < Mannger_UI管理器.GetMannger.卡牌框数 - 1)
             {
                 位置++;
 
