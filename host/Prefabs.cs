@@ -83,12 +83,13 @@ public static class Prefabs
         return a;
     }
 
-    static void Box(GameObject g, float w, float h, float ox, float oy)
+    public static BoxCollider2D Box(GameObject g, float w, float h, float ox, float oy)
     {
         var c = g.AddComponent<BoxCollider2D>();
         c.size = new Vector2(w, h);
         c.offset = new Vector2(ox, oy);
         c.isTrigger = true;
+        return c;
     }
 
     static GameObject Build(Dictionary<string, string> f)

@@ -71,10 +71,7 @@ public static class Scenes
     static BoxCollider2D 触发器(GameObject g, float w, float h, int layer)
     {
         g.layer = layer;
-        var c = g.AddComponent<BoxCollider2D>();
-        c.size = new Vector2(w, h);
-        c.isTrigger = true;
-        return c;
+        return Prefabs.Box(g, w, h, 0, 0);
     }
 
     // ---- main menu and level select -----------------------------------------------------------------------------
@@ -136,6 +133,7 @@ public static class Scenes
     static void 战场(bool 白天, bool 泳池, string 挑战, bool 无尽, bool pvp, bool 沙盒模式)
     {
         int 行数 = 泳池 ? 6 : 5;
+        bool 水路(int r) => 泳池 && (r == 3 || r == 4);
         for (int l = 0; l < 32; l++)
         {
             Physics2D.IgnoreLayerCollision(Prefabs.行层, l, l != Prefabs.单位层);
@@ -289,7 +287,7 @@ public static class Scenes
             {
                 var p = Obj("出怪点" + r, 刷怪.transform, 列X(9) + 4, 行Y(r));
                 p.transform.localScale = new Vector3(-1, 1, 1);
-                (泳池 && (r == 3 || r == 4) ? sp.二路出怪点配置 : sp.出怪点配置).Add(p.transform);   // the pool's water rows are the second lane group
+                (水路(r) ? sp.二路出怪点配置 : sp.出怪点配置).Add(p.transform);   // the pool's water rows are the second lane group
             }
         sp.物体_旗帜 = Prefabs.All["Ui_旗帜"];
         sp.UI_进度条 = Obj("进度条", canvas.transform, active: false).transform;
@@ -312,7 +310,7 @@ public static class Scenes
         var 草坪 = Obj("草坪");
         for (int r = 1; r <= 行数; r++)
         {
-            bool 水 = 泳池 && (r == 3 || r == 4);
+            bool 水 = 水路(r);
             for (int c = 1; c <= 9; c++)
             {
                 var g = Obj($"格子_{r}_{c}", 草坪.transform, 列X(c), 行Y(r));
@@ -347,7 +345,7 @@ public static class Scenes
             {
                 var m = Obj("割草机" + r, null, 列X(1) - 3.5f, 行Y(r) - 0.5f);   // a body of its own: the lawn's borders see it
                 var 割草机 = m.AddComponent<Wj_割草机>();
-                触发器(m, 1.5f, 1, 0).offset = new Vector2(0, 0.5f);
+                Prefabs.Box(m, 1.5f, 1, 0, 0.5f);
                 割草机.Data_Arm = Prefabs.Armature(m, "割草机");
                 割草机.音效_攻击.Add(Prefabs.Clip("割草机"));
             }
