@@ -158,7 +158,7 @@ public class AI_燃爆向日葵ai : MonoBehaviour
         {
             return false;
         }
-        if (Data_主属性.判断_阵营 != data.判断_阵营)
+        if (Data_主属性.判断_阵营 == data.判断_阵营)
         {
             return false;
         }
