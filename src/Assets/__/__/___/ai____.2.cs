@@ -229,6 +229,7 @@ public class AI_野虎草ai : MonoBehaviour
             return;
         }
         状态机_当前动画 = "";
+        Data_主属性.攻击_间隔 = 0;
         Data_主属性.状态机_状态 = "attack";
     }
     //刷新类内攻击获取目标情况
