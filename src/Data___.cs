@@ -115,7 +115,7 @@ public class Data_卡槽 : MonoBehaviour
         {
             #region 关于迅猛萝对卡价格的影响
             资源_价格 = 资源_初始价格;
-            Data_单位主属性 d = 资源_单位.GetComponent<Data_单位主属性>();
+            Data_单位主属性 d = 资源_单位 != null ? 资源_单位.GetComponent<Data_单位主属性>() : null;
             if (d != null && d.标签 == "迅猛萝猎手")
             {
                 List<Data_单位主属性> 幼苗集 = new List<Data_单位主属性>();
