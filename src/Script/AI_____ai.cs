@@ -235,7 +235,7 @@ public class AI_急救萝卜ai : MonoBehaviour {
 
                 if (Data_主属性.判断_当前目标 != null) {
                    
-                    输出.输出_伤害(gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.元素, 伤害_属性类型.能量, 伤害_弹药类型.常规近战,false);
+                    输出.输出_伤害(gameObject, Data_主属性.判断_当前目标.gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.元素, 伤害_属性类型.能量, 伤害_弹药类型.常规近战,false);
                     输出.输出_状态(Data_主属性.判断_当前目标.gameObject, "受伤", 0.1f);
                 }
 
