@@ -520,41 +520,41 @@ public class Mannger_UI管理器 : MonoBehaviour
 
             if (沙盒数据栏_生命值.text != "")
             {
-                沙盒数据_生命值 = float.Parse(沙盒数据栏_生命值.text);
+                沙盒数据_生命值 = 解析数值(沙盒数据栏_生命值.text, 沙盒数据_生命值, 1);
             }
             if (沙盒数据栏_临界值.text != "")
             {
-                沙盒数据_临界值 = float.Parse(沙盒数据栏_临界值.text);
+                沙盒数据_临界值 = 解析数值(沙盒数据栏_临界值.text, 沙盒数据_临界值, 1);
             }
             if (沙盒数据栏_防具值.text != "")
             {
-                沙盒数据_防具值 = float.Parse(沙盒数据栏_防具值.text);
+                沙盒数据_防具值 = 解析数值(沙盒数据栏_防具值.text, 沙盒数据_防具值, 1);
             }
 
             if (沙盒数据栏_攻击力.text != "")
             {
-                沙盒数据_攻击力 = float.Parse(沙盒数据栏_攻击力.text);
+                沙盒数据_攻击力 = 解析数值(沙盒数据栏_攻击力.text, 沙盒数据_攻击力, 1);
             }
 
             if (沙盒数据栏_移动速度.text != "")
             {
-                沙盒数据_移动速度 = float.Parse(沙盒数据栏_移动速度.text);
+                沙盒数据_移动速度 = 解析数值(沙盒数据栏_移动速度.text, 沙盒数据_移动速度, 1);
             }
             if (沙盒数据栏_移动动画.text != "")
             {
-                沙盒数据_移动动画 = float.Parse(沙盒数据栏_移动动画.text) / 100;
+                沙盒数据_移动动画 = 解析数值(沙盒数据栏_移动动画.text, 沙盒数据_移动动画, 100);
             }
             if (沙盒数据栏_攻击动画.text != "")
             {
-                沙盒数据_攻击动画 = float.Parse(沙盒数据栏_攻击动画.text) / 100;
+                沙盒数据_攻击动画 = 解析数值(沙盒数据栏_攻击动画.text, 沙盒数据_攻击动画, 100);
             }
             if (沙盒数据栏_攻击范围.text != "")
             {
-                沙盒数据_攻击范围 = float.Parse(沙盒数据栏_攻击范围.text);
+                沙盒数据_攻击范围 = 解析数值(沙盒数据栏_攻击范围.text, 沙盒数据_攻击范围, 1);
             }
             if (沙盒数据栏_尺寸.text != "")
             {
-                沙盒数据_尺寸 = float.Parse(沙盒数据栏_尺寸.text) / 100;
+                沙盒数据_尺寸 = 解析数值(沙盒数据栏_尺寸.text, 沙盒数据_尺寸, 100);
             }
 
             沙盒数据_无法移动 = 沙盒数据栏_无法移动.isOn;
@@ -708,6 +708,16 @@ public class Mannger_UI管理器 : MonoBehaviour
     public void 沙盒按钮_初始化()
     {
         SceneManager.LoadScene(SceneManager.GetActiveScene().name);
+    }
+
+    private static float 解析数值(string 文本, float 原值, float 比例)
+    {
+        float 值;
+        if (float.TryParse(文本, out 值))
+        {
+            return 值 / 比例;
+        }
+        return 原值;
     }
 
     public void 游戏失败() //受害者为玩家方(豌豆)
