@@ -312,12 +312,12 @@ public class AI_气球僵尸ai : MonoBehaviour
 		{
 			if (Data_主属性.特征_无法移动)
 			{
-				Data_主属性.状态机_状态 = "stand";
+				Data_主属性.状态机_状态 = "stand_jp";
 				break;
 			}
 			if (Data_主属性.特征_无法攻击 && Data_主属性.判断_当前目标 != null)
 			{
-				Data_主属性.状态机_状态 = "stand";
+				Data_主属性.状态机_状态 = "stand_jp";
 				break;
 			}
 			base.transform.Translate(new Vector2(Data_主属性.判断_当前方向, 0f) * Data_主属性.移动_移动速度 * 移动速率 * Data_主属性.属性修正_移动速度 * Data_主属性.属性修正_全局速度 * Time.deltaTime * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度, Space.World);
@@ -327,7 +327,7 @@ public class AI_气球僵尸ai : MonoBehaviour
 		{
 			if (Data_主属性.特征_无法攻击)
 			{
-				Data_主属性.状态机_状态 = "stand";
+				Data_主属性.状态机_状态 = "stand_jp";
 			}
 			else if (Data_主属性.判断_当前目标 != null)
 			{
