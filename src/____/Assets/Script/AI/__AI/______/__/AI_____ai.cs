@@ -345,7 +345,7 @@ public class AI_电鱼僵尸ai : MonoBehaviour
             case "attack_xs":
                 if (Data_主属性.特征_无法攻击)
                 {
-                    Data_主属性.状态机_状态 = "stand";
+                    Data_主属性.状态机_状态 = "stand_xs";
                 }
                 break;
 
