@@ -126,7 +126,7 @@ public class AI_撑杆僵尸ai : MonoBehaviour
     {
         if (Data_主属性.判断_当前目标 != null)
         {
-            if(判断_目标判断(Data_主属性.判断_当前目标) == false)
+            if((this.撑杆模式 ? 判断_目标判断_撑杆模式(Data_主属性.判断_当前目标) : 判断_目标判断(Data_主属性.判断_当前目标)) == false)
             {
                 Data_主属性.判断_当前目标 = null;
             }
