@@ -494,7 +494,7 @@ public class AI_根除者僵尸机甲ai : MonoBehaviour
             case "ATTACK_QP":
                 {
                     输出.输出_音效(音效_枪炮攻击[UnityEngine.Random.Range(0, 音效_枪炮攻击.Count)]);
-                    GameObject p_obj0 = Instantiate(子弹_枪炮, transform.position + new Vector3(Data_主属性.判断_当前方向 * 7, transform.position.y + 3, 0), Quaternion.identity);
+                    GameObject p_obj0 = Instantiate(子弹_枪炮, transform.position + new Vector3(Data_主属性.判断_当前方向 * 7, 3, 0), Quaternion.identity);
                     Data_子弹主属性 data = p_obj0.gameObject.GetComponent<Data_子弹主属性>();
                     data.判断_阵营 = Data_主属性.判断_阵营;
                     data.攻击_伤害值 = Data_主属性.攻击_伤害值 * 0.2f * Data_主属性.属性修正_伤害值;
@@ -521,7 +521,7 @@ public class AI_根除者僵尸机甲ai : MonoBehaviour
                     if (Data_主属性.判断_当前目标 != null)
                     {
                         输出.输出_音效(音效_导弹攻击[UnityEngine.Random.Range(0, 音效_导弹攻击.Count)]);
-                        GameObject p_obj0 = Instantiate(子弹_导弹, transform.position + new Vector3(Data_主属性.判断_当前方向 * 2, transform.position.y + 3, 0), Quaternion.identity);
+                        GameObject p_obj0 = Instantiate(子弹_导弹, transform.position + new Vector3(Data_主属性.判断_当前方向 * 2, 3, 0), Quaternion.identity);
                         Data_子弹主属性 data = p_obj0.gameObject.GetComponent<Data_子弹主属性>();
                         data.判断_阵营 = Data_主属性.判断_阵营;
                         data.攻击_伤害值 = Data_主属性.攻击_伤害值 * 1.5f * Data_主属性.属性修正_伤害值;
