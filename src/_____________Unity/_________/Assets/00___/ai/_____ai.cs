@@ -223,7 +223,7 @@ public class AI_霸王蕉ai : MonoBehaviour
             return false;
         }
         //对面是友方单位
-        if ((Data_主属性.判断_阵营 == data.判断_阵营) || ((data.判断_体型 <= 1) && (data.判断_碰撞类型 != 单位_碰撞类型.低空) && data.特性_免疫碾压秒杀 == false && Data_主属性.特征_无法移动 == false))
+        if ((Data_主属性.判断_阵营 == data.判断_阵营) || ((data.判断_体型 <= 1) && (data.判断_碰撞类型 != 单位_碰撞类型.低空) && data.特性_免疫碾压秒杀 == false && data.状态_免疫碾压秒杀 == false && Data_主属性.特征_无法移动 == false))
         {
             return false;
         }
