@@ -138,7 +138,7 @@ public class AI_燃爆椰子树ai : MonoBehaviour
         if (data.生命值_当前值 <= 0)
             return false;
         //判断目标是否为同阵营
-        if (Data_主属性.判断_阵营 != data.判断_阵营)
+        if (Data_主属性.判断_阵营 == data.判断_阵营)
             return false;
         if (data.特性_无法被单位检测)
             return false;
