@@ -403,9 +403,9 @@ public class AI_野虎草ai : MonoBehaviour
                             if (list[i].防具_特性_仅前端保护)
                             {
                                 判断_防具忽略伤害 = true;
-                                输出.输出_防具伤害(this.gameObject, list[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
+                                输出.输出_防具伤害(this.gameObject, list[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战);
                             }
-                            输出.输出_伤害(this.gameObject, list[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战, 判断_防具忽略伤害);
+                            输出.输出_伤害(this.gameObject, list[i].gameObject, Data_主属性.攻击_伤害值 * Data_主属性.属性修正_伤害值, 伤害_攻击类型.切割, 伤害_属性类型.物理, 伤害_弹药类型.常规近战, 判断_防具忽略伤害);
                             输出.输出_状态(list[i].gameObject, "受伤", 0.1f);
                         }
                     }
