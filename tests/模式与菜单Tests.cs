@@ -134,10 +134,11 @@ public class 模式与菜单Tests
     public void 沙盒_面板阵营方向数值开关作用于种下单位_植物叠加跳过规则_暂停_初始化_白天()
     {
         Play.Start();
-        Play.Type("click 沙盒", "click 卡_豌豆射手", "set 阵营 1", "set 方向 1", "set 生命值 500", "set 无敌 1", "set 无法攻击 1",
+        Play.Type("click 沙盒", "click 卡_豌豆射手", "set 阵营 1", "set 方向 1", "set 生命值 500", "set 生命值 -", "set 无敌 1", "set 无法攻击 1",
             "click 格子_3_5", "click 格子_3_5");
         var d = 单位("豌豆射手").Single();
         Assert.Equal((2, -1f, 500f, 500f, true, true), (d.判断_阵营, d.判断_前进方向, d.生命值_上限值, d.生命值_当前值, d.特征_无敌, d.状态_无法攻击));
+        Assert.DoesNotContain(UnityHost.Errors, e => e.Contains("Exception"));     // half-typed text keeps the last number
         Play.Type("set 植物叠加 1", "click 格子_3_5", "set 白天 0");
         Assert.Equal(2, 单位("豌豆射手").Length);
         Assert.False(Mannger_游戏管理器.GetMannger.游戏属性_白天);

@@ -60,6 +60,17 @@ public class 直线射手Tests
     }
 
     [Fact]
+    public void 直线射手_燃爆豌豆被啃时爆炸炸死僵尸而邻行的己方植物无伤()
+    {
+        Play.Start();
+        Play.Type("scene 场景_沙盒", "click 卡_燃爆豌豆", "click 格子_3_3", "click 卡_豌豆射手", "click 格子_2_3", "click 卡_豌豆射手",
+            "set 阵营 1", "set 方向 1", "click 卡_普通僵尸", "click 格子_3_4", "click 卡_普通僵尸", "wait 9");
+        Assert.False(有("燃爆豌豆", 3));
+        Assert.Null(僵尸(3));
+        Assert.Equal(300, Object.FindObjectsOfType<Data_单位主属性>().Single(d => d.标签 == "豌豆射手").生命值_当前值);
+    }
+
+    [Fact]
     public void 直线射手_寒冰豌豆以冰冻减慢同行僵尸()
     {
         Play.Start();
