@@ -1,4 +1,4 @@
-// 投手 (P2) and 直伤 (P3): planted from their sandbox cards, lobbers land on the zombie they aimed at (not on a zombie
+// 投手 and 直伤: planted from their sandbox cards, lobbers land on the zombie they aimed at (not on a zombie
 // further back), and every direct-damage plant hurts the zombie it reaches; a fume mushroom hurts every zombie in its
 // reach at night and sleeps by day. Upgrades go over their base plant. Clicked plants toggle their state.
 using System.Collections.Generic;

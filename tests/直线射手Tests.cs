@@ -1,4 +1,4 @@
-// 直线射手 (P1): each shooter, planted from its sandbox card at night, shoots the zombie in its row; the zombie in a row
+// 直线射手: each shooter, planted from its sandbox card at night, shoots the zombie in its row; the zombie in a row
 // with no shooter is untouched. Purple upgrades go over their base plant. Ice peas slow through 冰冻; mushrooms sleep by day.
 using System.Linq;
 using UnityEngine;
