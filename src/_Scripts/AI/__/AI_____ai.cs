@@ -66,49 +66,49 @@ public class AI_气球僵尸ai : MonoBehaviour
 		if (气球临界状态 == 0 && 气球生命值 <= 气球生命值上限 * 0.66f)
 		{
 			气球临界状态 = 1;
-			Slot slot = Data_主属性.Data_Arm.armature.GetSlot("气球2");
-			slot.displayIndex = -1;
-			slot.displayController = "null";
+			Slot 气球2 = Data_主属性.Data_Arm.armature.GetSlot("气球2");
+			气球2.displayIndex = -1;
+			气球2.displayController = "null";
 			输出.输出_音效(音效_气球爆炸[UnityEngine.Random.Range(0, 音效_气球爆炸.Count)]);
 		}
 		if (气球临界状态 == 1 && 气球生命值 <= 气球生命值上限 * 0.33f)
 		{
 			气球临界状态 = 2;
-			Slot slot2 = Data_主属性.Data_Arm.armature.GetSlot("气球3");
-			slot2.displayIndex = -1;
-			slot2.displayController = "null";
+			Slot 气球3 = Data_主属性.Data_Arm.armature.GetSlot("气球3");
+			气球3.displayIndex = -1;
+			气球3.displayController = "null";
 			输出.输出_音效(音效_气球爆炸[UnityEngine.Random.Range(0, 音效_气球爆炸.Count)]);
 		}
 		if (气球临界状态 == 2 && 气球生命值 <= 0f)
 		{
 			气球临界状态 = 3;
-			Slot slot3 = Data_主属性.Data_Arm.armature.GetSlot("气球1");
-			slot3.displayIndex = -1;
-			slot3.displayController = "null";
+			Slot 气球1 = Data_主属性.Data_Arm.armature.GetSlot("气球1");
+			气球1.displayIndex = -1;
+			气球1.displayController = "null";
 			输出.输出_音效(音效_气球爆炸[UnityEngine.Random.Range(0, 音效_气球爆炸.Count)]);
 			Data_主属性.状态机_状态 = "jp";
 		}
 		if (Data_主属性.生命值_临界状态 == 0 && Data_主属性.生命值_当前值 <= (Data_主属性.生命值_上限值 - Data_主属性.生命值_临界值) * 0.66f + Data_主属性.生命值_临界值)
 		{
-			Slot slot4 = Data_主属性.Data_Arm.armature.GetSlot("帽子");
-			slot4.displayIndex = -1;
-			slot4.displayController = "null";
+			Slot 帽子 = Data_主属性.Data_Arm.armature.GetSlot("帽子");
+			帽子.displayIndex = -1;
+			帽子.displayController = "null";
 			Data_主属性.生命值_临界状态 = 1;
 			输出.输出_音效(音效_断肢[UnityEngine.Random.Range(0, 音效_断肢.Count)]);
 			if (!Data_主属性.无尽创建)
 			{
-				Data_掉落物主属性 component = UnityEngine.Object.Instantiate(掉落物_帽子, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-				component.图像.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+				Data_掉落物主属性 帽子掉落 = UnityEngine.Object.Instantiate(掉落物_帽子, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+				帽子掉落.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
 				if (气球生命值 > 0f)
 				{
-					component.图像.transform.localPosition = new Vector2((float)Data_主属性.判断_当前方向 * 1.6f, Data_主属性.判断_高度 + 1.8f * Data_主属性.属性修正_尺寸);
+					帽子掉落.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 1.6f, Data_主属性.判断_高度 + 1.8f * Data_主属性.属性修正_尺寸);
 				}
 				else
 				{
-					component.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2.4f * Data_主属性.属性修正_尺寸);
+					帽子掉落.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2.4f * Data_主属性.属性修正_尺寸);
 				}
-				component.Y落点 = base.transform.position.y;
-				component.尺寸 = Data_主属性.属性修正_尺寸;
+				帽子掉落.Y落点 = base.transform.position.y;
+				帽子掉落.尺寸 = Data_主属性.属性修正_尺寸;
 			}
 		}
 		if (Data_主属性.生命值_临界状态 == 1 && Data_主属性.生命值_当前值 <= (Data_主属性.生命值_上限值 - Data_主属性.生命值_临界值) * 0.33f + Data_主属性.生命值_临界值)
@@ -118,44 +118,44 @@ public class AI_气球僵尸ai : MonoBehaviour
 			输出.输出_音效(音效_断肢[UnityEngine.Random.Range(0, 音效_断肢.Count)]);
 			if (!Data_主属性.无尽创建)
 			{
-				Data_掉落物主属性 component2 = UnityEngine.Object.Instantiate(掉落物_胳膊, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-				component2.图像.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+				Data_掉落物主属性 胳膊掉落 = UnityEngine.Object.Instantiate(掉落物_胳膊, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+				胳膊掉落.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
 				if (气球生命值 > 0f)
 				{
-					component2.图像.transform.localPosition = new Vector2((float)Data_主属性.判断_当前方向 * 0.8f, Data_主属性.判断_高度 + 0.5f * Data_主属性.属性修正_尺寸);
+					胳膊掉落.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 0.8f, Data_主属性.判断_高度 + 0.5f * Data_主属性.属性修正_尺寸);
 				}
 				else
 				{
-					component2.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 0.6f * Data_主属性.属性修正_尺寸);
+					胳膊掉落.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 0.6f * Data_主属性.属性修正_尺寸);
 				}
-				component2.Y落点 = base.transform.position.y;
-				component2.尺寸 = Data_主属性.属性修正_尺寸;
+				胳膊掉落.Y落点 = base.transform.position.y;
+				胳膊掉落.尺寸 = Data_主属性.属性修正_尺寸;
 			}
 		}
 		if (Data_主属性.生命值_临界状态 == 2 && Data_主属性.生命值_当前值 <= (Data_主属性.生命值_上限值 - Data_主属性.生命值_临界值) * 0f + Data_主属性.生命值_临界值)
 		{
-			Slot slot5 = Data_主属性.Data_Arm.armature.GetSlot("头部");
-			slot5.displayIndex = -1;
-			slot5.displayController = "null";
-			Slot slot6 = Data_主属性.Data_Arm.armature.GetSlot("嘴");
-			slot6.displayIndex = -1;
-			slot6.displayController = "null";
+			Slot 头部 = Data_主属性.Data_Arm.armature.GetSlot("头部");
+			头部.displayIndex = -1;
+			头部.displayController = "null";
+			Slot 嘴 = Data_主属性.Data_Arm.armature.GetSlot("嘴");
+			嘴.displayIndex = -1;
+			嘴.displayController = "null";
 			Data_主属性.生命值_临界状态 = 3;
 			输出.输出_音效(音效_断肢[UnityEngine.Random.Range(0, 音效_断肢.Count)]);
 			if (!Data_主属性.无尽创建)
 			{
-				Data_掉落物主属性 component3 = UnityEngine.Object.Instantiate(掉落物_头部, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-				component3.图像.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+				Data_掉落物主属性 头部掉落 = UnityEngine.Object.Instantiate(掉落物_头部, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+				头部掉落.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
 				if (气球生命值 > 0f)
 				{
-					component3.图像.transform.localPosition = new Vector2((float)Data_主属性.判断_当前方向 * 1.2f, Data_主属性.判断_高度 + 1.4f * Data_主属性.属性修正_尺寸);
+					头部掉落.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 1.2f, Data_主属性.判断_高度 + 1.4f * Data_主属性.属性修正_尺寸);
 				}
 				else
 				{
-					component3.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2f * Data_主属性.属性修正_尺寸);
+					头部掉落.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2f * Data_主属性.属性修正_尺寸);
 				}
-				component3.Y落点 = base.transform.position.y;
-				component3.尺寸 = Data_主属性.属性修正_尺寸;
+				头部掉落.Y落点 = base.transform.position.y;
+				头部掉落.尺寸 = Data_主属性.属性修正_尺寸;
 			}
 		}
 		if (Data_主属性.生命值_临界状态 == 3)
@@ -193,7 +193,7 @@ public class AI_气球僵尸ai : MonoBehaviour
 
 	private void 行动_层更新()
 	{
-		((Component)Data_主属性.Data_Arm).GetComponent<SortingGroup>().sortingOrder = (int)(base.transform.position.y * -100f);
+		Data_主属性.Data_Arm.GetComponent<SortingGroup>().sortingOrder = (int)(base.transform.position.y * -100f);
 	}
 
 	private void 行动_动画更新()
@@ -211,13 +211,13 @@ public class AI_气球僵尸ai : MonoBehaviour
 			Data_主属性.判断_碰撞类型 = 单位_碰撞类型.地面;
 		}
 		Data_主属性.判断_当前方向 = Data_主属性.判断_前进方向;
-		((Component)Data_主属性).transform.localScale = new Vector3((float)Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-		((Component)Data_主属性.Data_Arm).transform.localPosition = new Vector2(0f, Data_主属性.判断_高度);
+		Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+		Data_主属性.Data_Arm.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度);
 		if (Data_主属性.状态机_状态 != 状态机_当前动画)
 		{
 			状态机_当前动画 = Data_主属性.状态机_状态;
-			int num = 0;
-			Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + num, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+			int 变体 = 0;
+			Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 变体, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
 		}
 		if (Data_主属性.状态机_状态 == "stand" || Data_主属性.状态机_状态 == "stand_jp")
 		{
@@ -262,12 +262,11 @@ public class AI_气球僵尸ai : MonoBehaviour
 		{
 			if (Data_主属性.判断_当前目标 != null)
 			{
-				float num = 0f;
-				num = Data_主属性.判断_当前目标.判断_身高;
+				float 目标身高 = Data_主属性.判断_当前目标.判断_身高;
 				Data_主属性.判断_高度 += Time.deltaTime * Mannger_游戏管理器.GetMannger.游戏属性_游戏速度 * (1.5f + Data_主属性.判断_当前目标.判断_身高 * 0.75f);
-				if (Data_主属性.判断_高度 > 1f + num)
+				if (Data_主属性.判断_高度 > 1f + 目标身高)
 				{
-					Data_主属性.判断_高度 = 1f + num;
+					Data_主属性.判断_高度 = 1f + 目标身高;
 				}
 			}
 			break;
@@ -389,15 +388,11 @@ public class AI_气球僵尸ai : MonoBehaviour
 
 	private void 事件响应_伤害(object[] A)
 	{
-		float num = (float)A[0];
-		int num2 = (int)A[1];
-		_ = (int)A[2];
-		_ = (int)A[3];
-		_ = (bool)A[4];
-		_ = (GameObject)A[5];
-		if (num2 == 1)
+		float 伤害 = (float)A[0];
+		伤害_攻击类型 攻击类型 = (伤害_攻击类型)A[1];
+		if (攻击类型 == 伤害_攻击类型.刺穿)
 		{
-			气球生命值 -= num;
+			气球生命值 -= 伤害;
 		}
 	}
 
@@ -421,16 +416,16 @@ public class AI_气球僵尸ai : MonoBehaviour
 		}
 		if (Data_主属性.判断_当前方向 > 0f)
 		{
-			if (!(((Component)data).transform.position.x >= base.transform.position.x - data.判断_厚度))
+			if (!(data.transform.position.x >= base.transform.position.x - data.判断_厚度))
 			{
 				return false;
 			}
 		}
-		else if (!(((Component)data).transform.position.x <= base.transform.position.x + data.判断_厚度))
+		else if (!(data.transform.position.x <= base.transform.position.x + data.判断_厚度))
 		{
 			return false;
 		}
-		if (!(Vector2.Distance(base.transform.position, ((Component)data).transform.position) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸))
+		if (!(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 <= Data_主属性.攻击_范围 * Data_主属性.属性修正_尺寸))
 		{
 			return false;
 		}
@@ -438,7 +433,7 @@ public class AI_气球僵尸ai : MonoBehaviour
 		{
 			return false;
 		}
-		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, ((Component)data).transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, ((Component)Data_主属性.判断_当前目标).transform.position) - Data_主属性.判断_当前目标.判断_厚度))
+		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, ((Component)Data_主属性.判断_当前目标).transform.position) - Data_主属性.判断_当前目标.判断_厚度))
 		{
 			return false;
 		}
