@@ -433,7 +433,7 @@ public class AI_气球僵尸ai : MonoBehaviour
 		{
 			return false;
 		}
-		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, ((Component)Data_主属性.判断_当前目标).transform.position) - Data_主属性.判断_当前目标.判断_厚度))
+		if (Data_主属性.判断_当前目标 != null && data != Data_主属性.判断_当前目标 && !(Vector2.Distance(base.transform.position, data.transform.position) - data.判断_厚度 < Vector2.Distance(base.transform.position, Data_主属性.判断_当前目标.transform.position) - Data_主属性.判断_当前目标.判断_厚度))
 		{
 			return false;
 		}

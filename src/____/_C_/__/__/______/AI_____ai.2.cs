@@ -80,12 +80,12 @@ public class AI_宇宙西瓜ai : MonoBehaviour
     }
     private void 行动_层更新()
     {
-        ((Component)Data_主属性.Data_Arm).GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * -100);
+        Data_主属性.Data_Arm.GetComponent<UnityEngine.Rendering.SortingGroup>().sortingOrder = (int)(transform.position.y * -100);
     }
     private void 行动_动画更新()
     {
-        ((Component)Data_主属性).transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-        ((Component)Data_主属性.Data_Arm).transform.localPosition = new Vector2(0,Data_主属性.判断_高度);
+        Data_主属性.transform.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+        Data_主属性.Data_Arm.transform.localPosition = new Vector2(0,Data_主属性.判断_高度);
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
