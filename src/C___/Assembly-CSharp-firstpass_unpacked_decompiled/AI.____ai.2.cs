@@ -54,26 +54,26 @@ public class AI_脑子商贩ai : MonoBehaviour
             {
                 输出.输出_音效(音效_死亡[UnityEngine.Random.Range(0, 音效_死亡.Count)]);
                 Data_主属性.生命值_临界状态 = 3;
-                Data_掉落物主属性 component = UnityEngine.Object.Instantiate(掉落物_碎片1, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-                component.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-                component.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 1.1f * Data_主属性.属性修正_尺寸);
-                component.Y落点 = base.transform.position.y;
-                component.尺寸 = Data_主属性.属性修正_尺寸;
-                Data_掉落物主属性 component2 = UnityEngine.Object.Instantiate(掉落物_碎片2, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-                component2.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-                component2.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 0.25f, Data_主属性.判断_高度 + 0.8f * Data_主属性.属性修正_尺寸);
-                component2.Y落点 = base.transform.position.y;
-                component2.尺寸 = Data_主属性.属性修正_尺寸;
-                Data_掉落物主属性 component3 = UnityEngine.Object.Instantiate(掉落物_碎片3, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-                component3.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-                component3.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * -0.25f, Data_主属性.判断_高度 + 0.8f * Data_主属性.属性修正_尺寸);
-                component3.Y落点 = base.transform.position.y;
-                component3.尺寸 = Data_主属性.属性修正_尺寸;
-                Data_掉落物主属性 component4 = UnityEngine.Object.Instantiate(掉落物_碎片4, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-                component4.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-                component4.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 0.25f, Data_主属性.判断_高度 + 1.4f * Data_主属性.属性修正_尺寸);
-                component4.Y落点 = base.transform.position.y;
-                component4.尺寸 = Data_主属性.属性修正_尺寸;
+                Data_掉落物主属性 碎片1 = UnityEngine.Object.Instantiate(掉落物_碎片1, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+                碎片1.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                碎片1.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 1.1f * Data_主属性.属性修正_尺寸);
+                碎片1.Y落点 = base.transform.position.y;
+                碎片1.尺寸 = Data_主属性.属性修正_尺寸;
+                Data_掉落物主属性 碎片2 = UnityEngine.Object.Instantiate(掉落物_碎片2, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+                碎片2.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                碎片2.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 0.25f, Data_主属性.判断_高度 + 0.8f * Data_主属性.属性修正_尺寸);
+                碎片2.Y落点 = base.transform.position.y;
+                碎片2.尺寸 = Data_主属性.属性修正_尺寸;
+                Data_掉落物主属性 碎片3 = UnityEngine.Object.Instantiate(掉落物_碎片3, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+                碎片3.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                碎片3.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * -0.25f, Data_主属性.判断_高度 + 0.8f * Data_主属性.属性修正_尺寸);
+                碎片3.Y落点 = base.transform.position.y;
+                碎片3.尺寸 = Data_主属性.属性修正_尺寸;
+                Data_掉落物主属性 碎片4 = UnityEngine.Object.Instantiate(掉落物_碎片4, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+                碎片4.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                碎片4.图像.transform.localPosition = new Vector2(Data_主属性.判断_当前方向 * 0.25f, Data_主属性.判断_高度 + 1.4f * Data_主属性.属性修正_尺寸);
+                碎片4.Y落点 = base.transform.position.y;
+                碎片4.尺寸 = Data_主属性.属性修正_尺寸;
             }
             UnityEngine.Object.Destroy(base.gameObject);
         }
@@ -89,8 +89,8 @@ public class AI_脑子商贩ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int num = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + num, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            int 变体 = 0;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 变体, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
         if (Data_主属性.状态机_状态 == "stand")
         {
@@ -135,8 +135,8 @@ public class AI_脑子商贩ai : MonoBehaviour
     }
     private void 事件响应_伤害(object[] A)
     {
-        int num = (int)A[3];
-        if (num == 1 || num == 2 || num == 3)
+        伤害_弹药类型 弹药类型 = (伤害_弹药类型)A[3];
+        if (弹药类型 == 伤害_弹药类型.常规近战 || 弹药类型 == 伤害_弹药类型.直线弹药 || 弹药类型 == 伤害_弹药类型.投掷弹药)
         {
             输出.输出_音效(音效_受伤[UnityEngine.Random.Range(0, 音效_受伤.Count)]);
         }
@@ -148,12 +148,12 @@ public class AI_脑子商贩ai : MonoBehaviour
             case "ATTACK":
                 Data_主属性.攻击_间隔 = 0f;
                 输出.输出_音效(音效_攻击[UnityEngine.Random.Range(0, 音效_攻击.Count)]);
-                GameObject gameObject = UnityEngine.Object.Instantiate(物体_子弹, base.transform.position + new Vector3(0f, 1.2f), Quaternion.identity);
-                Data_脑子 component = gameObject.GetComponent<Data_脑子>();
-                component.阳光值 = 25;
-                component.Y落点 = base.transform.position.y;
-                component.尺寸 = Data_主属性.属性修正_尺寸;
-                gameObject.transform.localScale = new Vector3(Data_主属性.属性修正_尺寸 * 1.2f, Data_主属性.属性修正_尺寸 * 1.2f, Data_主属性.属性修正_尺寸 * 1.2f);
+                GameObject 脑子物体 = UnityEngine.Object.Instantiate(物体_子弹, base.transform.position + new Vector3(0f, 1.2f), Quaternion.identity);
+                Data_脑子 脑子 = 脑子物体.GetComponent<Data_脑子>();
+                脑子.阳光值 = 25;
+                脑子.Y落点 = base.transform.position.y;
+                脑子.尺寸 = Data_主属性.属性修正_尺寸;
+                脑子物体.transform.localScale = new Vector3(Data_主属性.属性修正_尺寸 * 1.2f, Data_主属性.属性修正_尺寸 * 1.2f, Data_主属性.属性修正_尺寸 * 1.2f);
                 break;
             case "ATTACK_END":
                 Data_主属性.状态机_状态 = "stand";

@@ -59,18 +59,18 @@ public class AI_胖墩僵尸ai : MonoBehaviour
         if (Data_主属性.生命值_临界状态 < 3 && Data_主属性.生命值_当前值 <= (Data_主属性.生命值_上限值 - Data_主属性.生命值_临界值) * 0f + Data_主属性.生命值_临界值)
         {
             Data_主属性.Data_Arm.armature.GetSlot("头部").displayIndex = -1;
-            DragonBones.Slot slot = Data_主属性.Data_Arm.armature.GetSlot("嘴");
-            slot.displayIndex = -1;
-            slot.displayController = "null";
+            DragonBones.Slot 嘴 = Data_主属性.Data_Arm.armature.GetSlot("嘴");
+            嘴.displayIndex = -1;
+            嘴.displayController = "null";
             Data_主属性.生命值_临界状态 = 3;
             输出.输出_音效(音效_断肢[UnityEngine.Random.Range(0, 音效_断肢.Count)]);
             if (!Data_主属性.无尽创建)
             {
-                Data_掉落物主属性 component = UnityEngine.Object.Instantiate(掉落物_头部, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
-                component.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
-                component.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2.2f * Data_主属性.属性修正_尺寸);
-                component.Y落点 = base.transform.position.y;
-                component.尺寸 = Data_主属性.属性修正_尺寸;
+                Data_掉落物主属性 头部 = UnityEngine.Object.Instantiate(掉落物_头部, base.transform.position, Quaternion.identity).GetComponent<Data_掉落物主属性>();
+                头部.图像.localScale = new Vector3(Data_主属性.判断_当前方向 * Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸, Data_主属性.属性修正_尺寸);
+                头部.图像.transform.localPosition = new Vector2(0f, Data_主属性.判断_高度 + 2.2f * Data_主属性.属性修正_尺寸);
+                头部.Y落点 = base.transform.position.y;
+                头部.尺寸 = Data_主属性.属性修正_尺寸;
             }
         }
         if (Data_主属性.生命值_临界状态 == 3)
@@ -95,8 +95,8 @@ public class AI_胖墩僵尸ai : MonoBehaviour
         if (Data_主属性.状态机_状态 != 状态机_当前动画)
         {
             状态机_当前动画 = Data_主属性.状态机_状态;
-            int num = 0;
-            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + num, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+            int 变体 = 0;
+            Data_主属性.Data_Arm.animation.FadeIn(状态机_当前动画 + 变体, -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
         }
         if (Data_主属性.状态机_状态 == "stand")
         {
