@@ -85,8 +85,8 @@ public class AI_公主向日葵ai : MonoBehaviour
 		if (this.Data_主属性.状态机_状态 != this.状态机_当前动画)
 		{
 			this.状态机_当前动画 = this.Data_主属性.状态机_状态;
-			int num = 0;
-			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + num.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+			int 变体 = 0;
+			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + 变体.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
 		}
 		if (this.Data_主属性.状态机_状态 == "stand")
 		{
@@ -176,25 +176,25 @@ public class AI_公主向日葵ai : MonoBehaviour
 
 	private bool 判断_目标判断(Data_单位主属性 data)
 	{
-		bool flag = data.生命值_当前值 > 0f;
-		bool flag2 = data != this.Data_主属性;
-		bool flag3 = data.状态_公主向日葵状态时间 <= 1f;
-		bool flag4 = data.种植判断_普通;
-		bool flag5 = data.种族_骑士 || data.判断_近战;
-		if (!flag || !flag2 || !flag3 || !flag4 || !flag5)
+		bool 存活 = data.生命值_当前值 > 0f;
+		bool 非自身 = data != this.Data_主属性;
+		bool 状态将尽 = data.状态_公主向日葵状态时间 <= 1f;
+		bool 普通种植 = data.种植判断_普通;
+		bool 骑士或近战 = data.种族_骑士 || data.判断_近战;
+		if (!存活 || !非自身 || !状态将尽 || !普通种植 || !骑士或近战)
 		{
 			return false;
 		}
-		bool flag6 = this.Data_主属性.判断_阵营 == data.判断_阵营;
-		bool flag7 = !data.特性_无法被单位检测;
-		return flag6 && flag7 && Mathf.Abs(base.transform.position.x - data.transform.position.x) <= this.Data_主属性.攻击_范围 * this.Data_主属性.属性修正_尺寸;
+		bool 同阵营 = this.Data_主属性.判断_阵营 == data.判断_阵营;
+		bool 可检测 = !data.特性_无法被单位检测;
+		return 同阵营 && 可检测 && Mathf.Abs(base.transform.position.x - data.transform.position.x) <= this.Data_主属性.攻击_范围 * this.Data_主属性.属性修正_尺寸;
 	}
 
 	private bool 判断_目标判断_范围(Data_单位主属性 data)
 	{
-		bool flag = data.生命值_当前值 > 0f;
-		bool flag2 = data != this.Data_主属性;
-		if (!flag || !flag2 || this.Data_主属性.判断_阵营 != data.判断_阵营 || (!data.种族_骑士 && !data.判断_近战))
+		bool 存活 = data.生命值_当前值 > 0f;
+		bool 非自身 = data != this.Data_主属性;
+		if (!存活 || !非自身 || this.Data_主属性.判断_阵营 != data.判断_阵营 || (!data.种族_骑士 && !data.判断_近战))
 		{
 			return false;
 		}
@@ -207,10 +207,10 @@ public class AI_公主向日葵ai : MonoBehaviour
 
 	private bool 判断_目标判断_骑士(Data_单位主属性 data)
 	{
-		bool flag = data.生命值_当前值 > 0f;
-		bool flag2 = data != this.Data_主属性;
-		bool flag3 = data.种植判断_普通;
-		if (!flag || !flag2 || this.Data_主属性.判断_阵营 != data.判断_阵营 || !flag3 || !data.种族_骑士)
+		bool 存活 = data.生命值_当前值 > 0f;
+		bool 非自身 = data != this.Data_主属性;
+		bool 普通种植 = data.种植判断_普通;
+		if (!存活 || !非自身 || this.Data_主属性.判断_阵营 != data.判断_阵营 || !普通种植 || !data.种族_骑士)
 		{
 			return false;
 		}
@@ -252,14 +252,14 @@ public class AI_公主向日葵ai : MonoBehaviour
 			{
 				list.AddRange(Mannger_游戏管理器.GetMannger.单位集_获取(6));
 			}
-			int num = 0;
+			int 公主向日葵数 = 0;
 			for (int i = 0; i < list.Count; i++)
 			{
 				if (list[i] != null)
 				{
 					if (list[i].标签 == "公主向日葵")
 					{
-						num++;
+						公主向日葵数++;
 					}
 				}
 			}
@@ -271,16 +271,16 @@ public class AI_公主向日葵ai : MonoBehaviour
 					{
 						if (list[j].状态_公主向日葵状态时间 <= 0f)
 						{
-							TX_公主向日葵Buff component = UnityEngine.Object.Instantiate<GameObject>(this.物体_BUFF).GetComponent<TX_公主向日葵Buff>();
-							component.Data_主属性 = list[j];
-							component.高度 = list[j].判断_身高 * list[j].属性修正_尺寸;
+							TX_公主向日葵Buff buff = UnityEngine.Object.Instantiate<GameObject>(this.物体_BUFF).GetComponent<TX_公主向日葵Buff>();
+							buff.Data_主属性 = list[j];
+							buff.高度 = list[j].判断_身高 * list[j].属性修正_尺寸;
 						}
 						输出.输出_状态(list[j].gameObject, "公主向日葵状态", 10f);
-						if (num > 3)
+						if (公主向日葵数 > 3)
 						{
-							num = 3;
+							公主向日葵数 = 3;
 						}
-						list[j].状态_公主向日葵状态 = num;
+						list[j].状态_公主向日葵状态 = 公主向日葵数;
 					}
 				}
 			}

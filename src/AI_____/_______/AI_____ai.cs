@@ -47,8 +47,8 @@ public class AI_全息花圈ai : MonoBehaviour
 		if (this.Data_主属性.状态机_状态 != this.状态机_当前动画)
 		{
 			this.状态机_当前动画 = this.Data_主属性.状态机_状态;
-			int num = 0;
-			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + num.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+			int 变体 = 0;
+			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + 变体.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
 		}
 		if (this.Data_主属性.状态机_状态 == "stand")
 		{
@@ -67,18 +67,18 @@ public class AI_全息花圈ai : MonoBehaviour
 
 	private bool 判断_目标判断_范围(Data_单位主属性 data)
 	{
-		bool flag = data.生命值_当前值 > 0f;
-		bool flag2 = data != this.Data_主属性;
-		bool flag3 = this.Data_主属性.判断_阵营 == data.判断_阵营;
-		bool flag4 = data.种植判断_普通;
-		if (!flag || !flag2 || !flag3 || !flag4)
+		bool 存活 = data.生命值_当前值 > 0f;
+		bool 非自身 = data != this.Data_主属性;
+		bool 同阵营 = this.Data_主属性.判断_阵营 == data.判断_阵营;
+		bool 普通种植 = data.种植判断_普通;
+		if (!存活 || !非自身 || !同阵营 || !普通种植)
 		{
 			return false;
 		}
 		if (data.特性_无法被单位检测 || data.特性_非实体单位)
 		{
-			bool flag5 = data.状态_全息花圈 > 0f;
-			if (!flag5)
+			bool 全息花圈中 = data.状态_全息花圈 > 0f;
+			if (!全息花圈中)
 			{
 				return false;
 			}

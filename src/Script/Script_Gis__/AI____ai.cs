@@ -62,8 +62,8 @@ public class AI_侍卫菇ai : MonoBehaviour
 		if (this.Data_主属性.状态机_状态 != this.状态机_当前动画)
 		{
 			this.状态机_当前动画 = this.Data_主属性.状态机_状态;
-			int num = 0;
-			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + num.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
+			int 变体 = 0;
+			this.Data_主属性.Data_Arm.animation.FadeIn(this.状态机_当前动画 + 变体.ToString(), -1f, -1, 0, null, AnimationFadeOutMode.SameLayerAndGroup);
 		}
 		if (this.Data_主属性.状态机_状态 == "stand")
 		{
@@ -152,11 +152,11 @@ public class AI_侍卫菇ai : MonoBehaviour
 
 	private bool 判断_目标判断(Data_单位主属性 data)
 	{
-		bool flag = data.生命值_当前值 > 0f;
-		bool flag2 = this.Data_主属性.判断_阵营 != data.判断_阵营;
-		bool flag3 = !data.特性_无法被单位检测;
-		bool flag4 = data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空;
-		if (!flag || !flag2 || !flag3 || !flag4)
+		bool 存活 = data.生命值_当前值 > 0f;
+		bool 敌对阵营 = this.Data_主属性.判断_阵营 != data.判断_阵营;
+		bool 可检测 = !data.特性_无法被单位检测;
+		bool 类型可攻击 = data.判断_碰撞类型 == 单位_碰撞类型.地面 || data.判断_碰撞类型 == 单位_碰撞类型.低矮 || data.判断_碰撞类型 == 单位_碰撞类型.低空;
+		if (!存活 || !敌对阵营 || !可检测 || !类型可攻击)
 		{
 			return false;
 		}
@@ -204,17 +204,17 @@ public class AI_侍卫菇ai : MonoBehaviour
 		{
 			this.Data_主属性.攻击_间隔 = UnityEngine.Random.Range(-0.1f, 0.1f);
 			输出.输出_音效(this.音效_攻击[UnityEngine.Random.Range(0, this.音效_攻击.Count)]);
-			Data_子弹主属性 component = UnityEngine.Object.Instantiate<GameObject>(this.物体_子弹, base.transform.position + new Vector3(this.Data_主属性.判断_当前方向 * 0.25f, 0f, 0f), Quaternion.identity).GetComponent<Data_子弹主属性>();
-			component.判断_阵营 = this.Data_主属性.判断_阵营;
-			component.攻击_伤害值 = this.Data_主属性.攻击_伤害值 * this.Data_主属性.属性修正_伤害值;
-			component.生命值_上限值 = 1f;
-			component.生命值_当前值 = 1f;
-			component.移动_方向 = new Vector2(this.Data_主属性.判断_当前方向, 0f);
-			component.移动_移动速度 = 12f;
-			component.判断_高度 = 1.5f;
-			component.生命周期 = 0.8f;
-			component.碰撞_碰撞箱上位置 = component.transform.position.x;
-			component.transform.localScale = new Vector3(this.Data_主属性.判断_当前方向 * this.Data_主属性.属性修正_尺寸, this.Data_主属性.属性修正_尺寸, this.Data_主属性.属性修正_尺寸);
+			Data_子弹主属性 子弹 = UnityEngine.Object.Instantiate<GameObject>(this.物体_子弹, base.transform.position + new Vector3(this.Data_主属性.判断_当前方向 * 0.25f, 0f, 0f), Quaternion.identity).GetComponent<Data_子弹主属性>();
+			子弹.判断_阵营 = this.Data_主属性.判断_阵营;
+			子弹.攻击_伤害值 = this.Data_主属性.攻击_伤害值 * this.Data_主属性.属性修正_伤害值;
+			子弹.生命值_上限值 = 1f;
+			子弹.生命值_当前值 = 1f;
+			子弹.移动_方向 = new Vector2(this.Data_主属性.判断_当前方向, 0f);
+			子弹.移动_移动速度 = 12f;
+			子弹.判断_高度 = 1.5f;
+			子弹.生命周期 = 0.8f;
+			子弹.碰撞_碰撞箱上位置 = 子弹.transform.position.x;
+			子弹.transform.localScale = new Vector3(this.Data_主属性.判断_当前方向 * this.Data_主属性.属性修正_尺寸, this.Data_主属性.属性修正_尺寸, this.Data_主属性.属性修正_尺寸);
 		}
 		else if (name == "ATTACK_END")
 		{
