@@ -331,7 +331,7 @@ public class 战斗流程Tests
         等(() => 图像.GetComponent<SpriteRenderer>().color.a < 1, 2);
         等(() => 掉落物.All(d => d == null), 1);
         等(() => 割草机 == null, 5);
-        Assert.Empty(僵尸().Where(z => z.生命值_当前值 > 0));
+        Assert.DoesNotContain(僵尸(), z => z.生命值_当前值 > 0);
         Assert.NotNull(Program.Find("割草机2"));
         // the row has no mower now: the next zombie walks through to the fail line
         var s = Play.Type("show", "click 卡_普通僵尸", "set 移动速度 3", "click 格子_3_1", "click 卡_普通僵尸") + 等(() => UM.游戏结束, 3);
