@@ -96,8 +96,8 @@ public class 投手与直伤Tests
         Assert.True(受伤(僵尸(5)[0]), "狙击豌豆 未击中别行的僵尸");
 
         // a 野虎草 poisoned by a 毒樟木 bites with three quarters of its 20 damage, the modifier taken once
-        Play.Type("scene 场景_沙盒", "click 卡_毒樟木", "click 格子_3_2", "click 卡_毒樟木", "set 阵营 1", "set 方向 1",
-            "click 卡_野虎草", "click 格子_3_3", "click 卡_野虎草", "wait 4.5");
+        布阵(true, new[] { ("毒樟木", 3, 2) });
+        Play.Type("set 阵营 1", "set 方向 1", "click 卡_野虎草", "click 格子_3_3", "click 卡_野虎草", "wait 4.5");
         var 毒樟木 = 植物("毒樟木");
         var 前 = 毒樟木.生命值_当前值;
         Play.Type("wait 2");
